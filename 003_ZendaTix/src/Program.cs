@@ -73,7 +73,7 @@ namespace ZendaTix
                 // The embedded zip library is written next to the copy so the relaunched process
                 // can load it. Single throws if no resource name, or more than one, ends with this
                 // name.
-                const string TO_DELETE_ZIPDLL = "Ionic.Zip.dll";
+                const string TO_DELETE_ZIPDLL = "DotNetZip.dll";
                 using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Assembly.GetExecutingAssembly().GetManifestResourceNames().Single(str => str.EndsWith(TO_DELETE_ZIPDLL))))
                 {
                     BinaryReader reader = new BinaryReader(stream);

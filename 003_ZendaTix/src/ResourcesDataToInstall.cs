@@ -1,7 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using ZendaTix.Constants;
+using static ZendaTix.Constants;
 
 
 namespace ZendaTix
