@@ -235,7 +235,7 @@ namespace ZendaTix
             this.messagesList = new ListBox();
             this.actionButton = new Button();
             this.cancelButton = new Button();
-            Panel buttonsPanel = new Panel();
+            FlowLayoutPanel buttonsPanel = new FlowLayoutPanel { FlowDirection = FlowDirection.RightToLeft, Padding = new Padding(6) };
             this.SuspendLayout();
 
             this.versionsPanel.Dock = DockStyle.Top;
@@ -253,20 +253,16 @@ namespace ZendaTix
             this.messagesList.Name = "messagesList";
             this.actionButton.Name = "actionButton";
             this.actionButton.Size = new Size(110, 26);
-            this.actionButton.Location = new Point(250, 8);
-            this.actionButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.actionButton.Text = this.Localization.GetText("albl_" + this.action);
             this.actionButton.Click += this.ActionButton_Click;
             this.cancelButton.Name = "cancelButton";
             this.cancelButton.Size = new Size(110, 26);
-            this.cancelButton.Location = new Point(370, 8);
-            this.cancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
             this.cancelButton.Text = this.Localization.GetText("albl_Cancel");
             this.cancelButton.Click += this.CancelButton_Click;
             buttonsPanel.Dock = DockStyle.Bottom;
             buttonsPanel.Height = 42;
-            buttonsPanel.Controls.Add(this.actionButton);
             buttonsPanel.Controls.Add(this.cancelButton);
+            buttonsPanel.Controls.Add(this.actionButton);
 
             this.ClientSize = new Size(490, 360);
             this.Controls.Add(this.messagesList);
