@@ -1,6 +1,6 @@
 using cs_net_lib;
 using cs_net_lib.Extensions;
-using CS_Linked_dimensions_Net_m117.Constants;
+using static CS_Linked_dimensions_Net_m117.Constants;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -978,7 +978,7 @@ internal static class PartPolygons
             {
                 polygon.Points.RemoveAt(j);
                 if (i < polygon.Points.Count - 1) polygon.Points.RemoveAt(i + 1);
-                else polygon.Points.Remove(0);
+                else polygon.Points.RemoveAt(0);
             }
         }
     }

@@ -74,7 +74,7 @@ namespace CS_Linked_dimensions_Net_m117
         public struct PointWithPart
         {
             public Point point;
-            public Part part;
+            public Tekla.Structures.Model.Part part;
             public Reinforcement rebar;
             public ReinforcementBase drawRebar;
         }

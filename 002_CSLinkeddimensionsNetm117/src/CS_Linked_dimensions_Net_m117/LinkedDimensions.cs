@@ -136,7 +136,7 @@ namespace CS_Linked_dimensions_Net_m117
                         {
                             // The material is upper-cased before the lookup, so a material name in
                             // any letter case matches the list.
-                            if ( Constants.MaterialSteel.Contains( materialString.ToUpper() ) )
+                            if ( Constants.MaterialSteel.Exists( m => m.ToUpper() == materialString.ToUpper() ) )
                                 drawingSelectedPart.Add( drawObj as DrawingPart );
                         }
                     }
@@ -278,11 +278,14 @@ namespace CS_Linked_dimensions_Net_m117
                                 
                                 if ( obj is ReinforcementBase )
                                 {
-                                    m_DrawingRebar.Add( obj as ReinforcementBase );
                                     Reinforcement rebar = ConvertDrawingReinfocement( obj as ReinforcementBase );
                         
+                                    // Both lists take only the rebar that pass the filter, so they stay paired by index.
                                     if ( Operation.ObjectMatchesToFilter( rebar, m_MyData.EmbedFilter ) )
+                                    {
+                                        m_DrawingRebar.Add( obj as ReinforcementBase );
                                         m_ModelRebar.Add( rebar );
+                                    }
                                 }
                                 else if ( obj is DrawingPart )
                                 {
@@ -334,8 +337,8 @@ namespace CS_Linked_dimensions_Net_m117
                                     m_DrawingParts.Add( obj as DrawingPart );
 
                                     // In cast-unit mode, every part of the picked part's assembly
-                                    // is added, unless it is already embedded or already
-                                    // dimensioned. These assembly parts get no drawing-part entry,
+                                    // that passes the concrete filter is added, unless it is already
+                                    // embedded or already dimensioned. These assembly parts get no drawing-part entry,
                                     // so m_ModelParts can be longer than m_DrawingParts.
                                     if ( m_MyData.DimensionPartsOrCastUnit )
                                     {
@@ -348,7 +351,7 @@ namespace CS_Linked_dimensions_Net_m117
                                             assemblyPart.GetReportProperty( StringResources.bac( 15251 ), ref material );
 
                                             if ( !processedIds.Contains( assemblyPart.Identifier.ID ) && !dimensionIds.Contains( assemblyPart.Identifier.ID )
-                                                && Operation.ObjectMatchesToFilter( part, m_MyData.ConcreteFilter ) )
+                                                && Operation.ObjectMatchesToFilter( assemblyPart, m_MyData.ConcreteFilter ) )
                                             {
                                                 m_ModelParts.Add( assemblyPart );
                                                 dimensionIds.Add( assemblyPart.Identifier.ID );
@@ -539,7 +542,7 @@ namespace CS_Linked_dimensions_Net_m117
                 // and right are measured from point 2, and their distance is negated.
                 m_BottomDim = CreateDimension( points, placePoint, new Vector( 0, -100, 0 ), m_MyData.DimensionBottomStandard );
 
-                if ( m_MyData.DimensionBottomMarkPosition != Constants.MarkPosition.NoTag )
+                if ( m_MyData.DimensionBottomMarkPosition != Constants.MarkPosition.NoMark )
                     DrawCreatorTagMark( tagMarkCreator, m_BottomPoints, m_MyData.DimensionBottomMarkPosition, m_ReferencePoint1, -placePoint, scale, true );
             }
 
@@ -548,7 +551,7 @@ namespace CS_Linked_dimensions_Net_m117
                 points = GetCoorPoints( m_LeftPoints, m_ReferencePoint1, true, out placePoint );                        
                 m_LeftDim = CreateDimension( points, placePoint, new Vector( -100, 0, 0 ), m_MyData.DimensionLeftStandard );
 
-                if ( m_MyData.DimensionLeftMarkPosition != Constants.MarkPosition.NoTag )
+                if ( m_MyData.DimensionLeftMarkPosition != Constants.MarkPosition.NoMark )
                     DrawCreatorTagMark( tagMarkCreator, m_LeftPoints, m_MyData.DimensionLeftMarkPosition, m_ReferencePoint1, -placePoint, scale, false );
             
                 // Links are made only between sides that were actually created. The left side
@@ -562,7 +565,7 @@ namespace CS_Linked_dimensions_Net_m117
                 points = GetCoorPoints( m_TopPoints, m_ReferencePoint2, false, out placePoint );
                 m_TopDim = CreateDimension( points, placePoint * (-1), new Vector( 0, 100, 0 ), m_MyData.DimensionUpStandard );
 
-                if ( m_MyData.DimensionUpMarkPosition != Constants.MarkPosition.NoTag )
+                if ( m_MyData.DimensionUpMarkPosition != Constants.MarkPosition.NoMark )
                     DrawCreatorTagMark( tagMarkCreator, m_TopPoints, m_MyData.DimensionUpMarkPosition, m_ReferencePoint2, -placePoint, scale, true );
 
                 if ( m_MyData.LinkDimensions && m_LeftDim != null )
@@ -574,7 +577,7 @@ namespace CS_Linked_dimensions_Net_m117
                 points = GetCoorPoints( m_RightPoints, m_ReferencePoint2, true, out placePoint );
                 m_RightDim = CreateDimension( points, placePoint * (-1), new Vector( 100, 0, 0 ), m_MyData.DimensionRightStandard );
 
-                if ( m_MyData.DimensionRightMarkPosition != Constants.MarkPosition.NoTag )
+                if ( m_MyData.DimensionRightMarkPosition != Constants.MarkPosition.NoMark )
                     DrawCreatorTagMark( tagMarkCreator, m_RightPoints, m_MyData.DimensionRightMarkPosition, m_ReferencePoint2, -placePoint, scale, false );
 
                 if ( m_MyData.LinkDimensions == true )
@@ -602,7 +605,7 @@ namespace CS_Linked_dimensions_Net_m117
         /// </summary>
         private void DrawCreatorTagMark( TagMarkCreator creator, List<Constants.PointWithPart> points, Constants.MarkPosition pos, Point refPoint, double placePoint, double scale, bool InOutFromRestrictionBox )
         {
-            List<TagMarkCreator.DrawingMarksCreator> dmc = creator.CreateDrawingMark( points, scale, m_MyData.TagOmitsPartCount );
+            List<TagMarkCreator.DrawingMarksCreator> dmc = creator.CreateDrawingMark( points, scale, !m_MyData.TagOmitsPartCount );
             
             Point point;
             Vector vec = new Vector( 0, placePoint, 0 );

@@ -317,9 +317,8 @@ namespace CS_Linked_dimensions_Net_m117
         public void MoveDownMarkProperty(System.Windows.Forms.ListBox lbox, System.Windows.Forms.TextBox tbox)
         {
            
-            // When there is no selection, SelectedIndex is -1 and this check passes. MoveItem then
-            // ignores the move because of its own bounds check.
-            if (lbox.SelectedIndex < lbox.Items.Count - 1)
+            // Nothing happens at the bottom of the list or when there is no selection (-1).
+            if (lbox.SelectedIndex >= 0 && lbox.SelectedIndex < lbox.Items.Count - 1)
             {
                 MoveItem(tbox, lbox.SelectedIndex, (lbox.SelectedIndex + 1));               
 
@@ -492,7 +491,7 @@ namespace CS_Linked_dimensions_Net_m117
             {
                 // Runs only when the selected entry is a length or size entry.
                 // SetUnitFormatPrecisionMarkAttributes appends ".1.4.3" to every length and size
-                // entry in parent.markItems.
+                // entry in parent.markItems that has no unit, format and precision yet.
                 parent.markItems = SetUnitFormatPrecisionMarkAttributes(parent.markItems);
             }    
 
@@ -614,7 +613,8 @@ namespace CS_Linked_dimensions_Net_m117
         }
 
         /// <summary>
-        /// Appends the default ".1.4.3" unit, format and precision to each length and size entry.
+        /// Appends the default ".1.4.3" unit, format and precision to each length and size entry
+        /// that has none yet.
         /// Other entries are returned as they were, rejoined with the first separator and with
         /// empty entries dropped.
         /// </summary>
@@ -630,8 +630,9 @@ namespace CS_Linked_dimensions_Net_m117
 
                 if (int.TryParse(AttributeWithValueStrings[0], out attributeNumber))
                 {
-                    if (attributeNumber == Drawings.GetPartCodeValue(DrawingPartMark.AttributePartTypes.Length)
+                    if ((attributeNumber == Drawings.GetPartCodeValue(DrawingPartMark.AttributePartTypes.Length)
                         || attributeNumber == Drawings.GetPartCodeValue(DrawingPartMark.AttributePartTypes.Size))
+                        && AttributeWithValueStrings.Length == 1)
                     {
                         strLayout[i] += ".1.4.3";
                     }

@@ -126,7 +126,7 @@ namespace CS_Linked_dimensions_Net_m117
             for (int i = 0; i < drawingMarks.Count; i++)
             {
                 // A count prefix is added only when the option is on and MarkCount is above 1. The
-                // first occurrence of a text leaves MarkCount at 0, and each later match adds one.
+                // first occurrence of a text sets MarkCount to 1, and each later match adds one.
                 if (tagIncludePartCount && drawingMarks[i].MarkCount > 1)
                 {
                     drawingMarks[i].AddCountBeforeMark(currentView);
@@ -280,7 +280,7 @@ namespace CS_Linked_dimensions_Net_m117
                 this.tagStandard = standard;
                 // The count starts at 0. It rises only through IncrementCount when later entries
                 // match this group.
-                this.MarkCount = 0;
+                this.MarkCount = 1;
 
                 // The size is calculated before IsPartMark is set. GetSize does not read that
                 // flag.
@@ -296,7 +296,7 @@ namespace CS_Linked_dimensions_Net_m117
                 this.MainMark = new DrawingMarkCollection(mainDrawingMark);
                 this.rowDistance = rowDist;
                 this.tagStandard = standard;
-                this.MarkCount = 0;
+                this.MarkCount = 1;
 
                 GetSize();
                 this.IsPartMark = false;
