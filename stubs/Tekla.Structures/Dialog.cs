@@ -109,10 +109,10 @@ namespace Tekla.Structures.Dialog
 
         public void SetAttributeValue(Control control, object value) => structuresExtender.SetValue(control, value);
 
-        /// <summary>Hands the bound values to the host as the plug-in's attributes.</summary>
+        /// <summary>Hands the bound values to the host as the plug-in's attributes; an empty box leaves its attribute unset.</summary>
         public bool Apply()
         {
-            HostSide.PluginAttributes[Key] = structuresExtender.Bound.ToDictionary(c => structuresExtender.GetAttributeName(c), c =>
+            HostSide.PluginAttributes[Key] = structuresExtender.Bound.Where(c => !(structuresExtender.GetValue(c) is string text) || text.Length > 0).ToDictionary(c => structuresExtender.GetAttributeName(c), c =>
             {
                 object value = structuresExtender.GetValue(c);
                 switch (structuresExtender.GetAttributeTypeName(c))
