@@ -1,0 +1,1043 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace CS_Sequence_Tool
+{
+    /// <summary>
+    /// Builds an ordered, numbered list of files (the sequence): the Sequence tab collects, orders
+    /// and numbers the files, the Grid tab shows them as a register to filter, date and export,
+    /// and the other tabs hold settings and display options. No file on disk is changed.
+    /// </summary>
+    public partial class MainDialog
+    {
+        #region Fields
+
+        // Column indices of SequenceGrid (column n of the grid is index n - 1).
+        private const int ValueColumn = 0;
+        private const int NameColumn = 1;
+        private const int PathColumn = 7;
+        private const int ItemColumn = 15;
+        private const int StatusColumn = 24;
+        private static readonly int[] ListViewColumns = { 0, 1, 15, 22, 23 };
+
+        private readonly int[] sortKeys = { -1, -1, -1 };
+        private int dragRow = -1;
+        private Rectangle dragBox = Rectangle.Empty;
+        private bool numbering;
+        private string statusMessage;
+        private DataGridView menuGrid;
+        private Dictionary<Control, object> optionDefaults;
+
+        #endregion
+
+        public MainDialog()
+        {
+            InitializeComponent();
+            InitializeForm();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && Components != null)
+                Components.Dispose();
+            base.Dispose(disposing);
+        }
+
+        #region Rules
+
+        /// <summary>
+        /// The sequence text of row i: prefix + (start + i * step) with at least digits digits +
+        /// suffix; null when the number is past end (an end of 0 or less means no end).
+        /// </summary>
+        internal static string NumberText(long start, long step, long end, int digits, string prefix, string suffix, int row)
+        {
+            long number = start + row * step;
+            if (end > 0 && number > end)
+                return null;
+            return prefix + number.ToString("D" + Math.Max(0, digits), CultureInfo.InvariantCulture) + suffix;
+        }
+
+        /// <summary>
+        /// Orders two cell values: empty first, then numbers and dates by value, text without case.
+        /// </summary>
+        internal static int CompareValues(object a, object b)
+        {
+            bool emptyA = a == null || a.ToString().Length == 0, emptyB = b == null || b.ToString().Length == 0;
+            if (emptyA || emptyB)
+                return emptyA.CompareTo(emptyB) * -1;
+            if (a is DateTime dateA && b is DateTime dateB)
+                return dateA.CompareTo(dateB);
+            if (double.TryParse(a.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberA)
+                && double.TryParse(b.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberB))
+                return numberA.CompareTo(numberB);
+            return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
+        }
+
+        /// <summary>
+        /// Orders two rows by the given columns in turn.
+        /// </summary>
+        internal static int CompareRows(DataGridViewRow a, DataGridViewRow b, IEnumerable<int> columns)
+        {
+            foreach (int column in columns)
+            {
+                int result = CompareValues(a.Cells[column].Value, b.Cells[column].Value);
+                if (result != 0)
+                    return result;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// The row a drop at the grid's client point lands on: the row under it, or the last row.
+        /// </summary>
+        internal static int DropTargetRow(DataGridView grid, Point clientPoint)
+        {
+            int row = grid.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
+            return row >= 0 ? row : grid.Rows.Count - 1;
+        }
+
+        /// <summary>
+        /// Whether some cell of the row contains the text, ignoring case.
+        /// </summary>
+        internal static bool RowMatches(DataGridViewRow row, string text)
+        {
+            return row.Cells.Cast<DataGridViewCell>().Any(cell => cell.Value != null
+                && CellText(cell.Value).IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private static string CellText(object value)
+        {
+            if (value is DateTime date)
+                return date.TimeOfDay == TimeSpan.Zero ? date.ToString("yyyy-MM-dd") : date.ToString("yyyy-MM-dd HH:mm");
+            return Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
+        }
+
+        private static IEnumerable<DataGridViewRow> DataRows(DataGridView grid)
+        {
+            return grid.Rows.Cast<DataGridViewRow>().Where(row => !row.IsNewRow);
+        }
+
+        private static List<DataGridViewRow> SelectedDataRows(DataGridView grid)
+        {
+            return DataRows(grid).Where(row => row.Selected).OrderBy(row => row.Index).ToList();
+        }
+
+        private void Say(string message)
+        {
+            statusMessage = message;
+            RefreshStatus();
+        }
+
+        private void RefreshStatus()
+        {
+            StatusLabel2.Text = SequenceGrid.Rows.Count.ToString();
+            StatusLabel5.Text = SequenceGrid.SelectedRows.Count.ToString();
+            StatusLabel8.Text = DataRows(DetailGrid).Count().ToString();
+            StatusLabel11.Text = DataRows(DetailGrid).Count(row => row.Visible).ToString();
+            StatusLabel14.Text = PathTextBox.Text + (string.IsNullOrEmpty(statusMessage) ? string.Empty : "  " + statusMessage);
+            CountNumeric.Maximum = SequenceGrid.Rows.Count;
+            CountNumeric.Value = SequenceGrid.Rows.Count;
+        }
+
+        private bool Listed(string fullPath)
+        {
+            return SequenceGrid.Rows.Cast<DataGridViewRow>().Any(row => string.Equals(row.Cells[PathColumn].Value as string, fullPath, StringComparison.Ordinal));
+        }
+
+        private int AddFiles(IEnumerable<string> files)
+        {
+            int added = 0;
+            foreach (string file in files.Where(f => !Listed(f)))
+            {
+                FileInfo info = new FileInfo(file);
+                DataGridViewRow row = SequenceGrid.Rows[SequenceGrid.Rows.Add()];
+                row.Cells[NameColumn].Value = info.Name;
+                row.Cells[2].Value = info.Extension;
+                row.Cells[3].Value = info.DirectoryName;
+                row.Cells[4].Value = info.Length;
+                row.Cells[5].Value = info.LastWriteTime;
+                row.Cells[6].Value = info.CreationTime;
+                row.Cells[PathColumn].Value = info.FullName;
+                added++;
+            }
+            RefreshStatus();
+            return added;
+        }
+
+        private void ScanFolder()
+        {
+            string folder = PathTextBox.Text;
+            if (!Directory.Exists(folder))
+            {
+                Say("Folder not found: " + folder);
+                return;
+            }
+            int added = AddFiles(Directory.GetFiles(folder, "*", PathOptionCheck.Checked ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly).OrderBy(f => f, StringComparer.Ordinal));
+            Say(added + " files added");
+        }
+
+        private void RemoveRows(DataGridView grid, IEnumerable<DataGridViewRow> rows)
+        {
+            foreach (DataGridViewRow row in rows.Where(r => !r.IsNewRow).ToList())
+                grid.Rows.Remove(row);
+            RefreshStatus();
+        }
+
+        /// <summary>
+        /// Puts the grid's rows in the order given, keeping the selection.
+        /// </summary>
+        private void Reorder(DataGridView grid, List<DataGridViewRow> order)
+        {
+            List<DataGridViewRow> selected = order.Where(row => row.Selected).ToList();
+            grid.Rows.Clear();
+            grid.Rows.AddRange(order.ToArray());
+            grid.ClearSelection();
+            selected.ForEach(row => row.Selected = true);
+            if (grid == SequenceGrid)
+                AutoNumber();
+        }
+
+        private void SortRows(DataGridView grid, IEnumerable<int> columns, bool descending)
+        {
+            List<int> keys = columns.ToList();
+            List<DataGridViewRow> rows = DataRows(grid).ToList();
+            List<DataGridViewRow> order = rows.OrderBy(row => row, Comparer<DataGridViewRow>.Create((a, b) => (descending ? -1 : 1) * CompareRows(a, b, keys))).ToList();
+            if (grid.AllowUserToAddRows)
+            {
+                // The grid keeps its new-row line; only the data rows are put in order.
+                for (int i = 0; i < order.Count; i++)
+                {
+                    grid.Rows.Remove(order[i]);
+                    grid.Rows.Insert(i, order[i]);
+                }
+                return;
+            }
+            Reorder(grid, order);
+        }
+
+        private void SortByHeader(DataGridView grid, int column)
+        {
+            DataGridViewColumn sorted = grid.Columns[column];
+            if (sorted.SortMode == DataGridViewColumnSortMode.NotSortable)
+                return;
+            bool descending = sorted.HeaderCell.SortGlyphDirection == SortOrder.Ascending;
+            SortRows(grid, new[] { column }, descending);
+            foreach (DataGridViewColumn other in grid.Columns)
+                other.HeaderCell.SortGlyphDirection = SortOrder.None;
+            sorted.HeaderCell.SortGlyphDirection = descending ? SortOrder.Descending : SortOrder.Ascending;
+        }
+
+        /// <summary>
+        /// Moves the selected rows one place up (-1) or down (+1), keeping them selected.
+        /// </summary>
+        private void MoveSelected(int direction)
+        {
+            List<DataGridViewRow> order = SequenceGrid.Rows.Cast<DataGridViewRow>().ToList();
+            IEnumerable<int> indices = Enumerable.Range(0, order.Count);
+            foreach (int i in direction < 0 ? indices : indices.Reverse())
+            {
+                int target = i + direction;
+                if (order[i].Selected && target >= 0 && target < order.Count && !order[target].Selected)
+                {
+                    DataGridViewRow row = order[i];
+                    order[i] = order[target];
+                    order[target] = row;
+                }
+            }
+            Reorder(SequenceGrid, order);
+        }
+
+        private void MoveRow(int from, int to)
+        {
+            if (from < 0 || from >= SequenceGrid.Rows.Count || to < 0 || from == to)
+                return;
+            List<DataGridViewRow> order = SequenceGrid.Rows.Cast<DataGridViewRow>().ToList();
+            DataGridViewRow row = order[from];
+            order.RemoveAt(from);
+            order.Insert(Math.Min(to, order.Count), row);
+            Reorder(SequenceGrid, order);
+        }
+
+        private long NumberSetting(NumericTextBox box)
+        {
+            return (long)Math.Round(NumericTextBox.ParseDouble(box.Text));
+        }
+
+        private object[] NumberingSettings()
+        {
+            return new object[] { NumberSetting(StartNumberBox), NumberSetting(StepBox), NumberSetting(EndNumberBox), NumericTextBox.ParseInteger(DigitsBox.Text), PrefixBox.Text, SuffixBox.Text, SequenceGrid.Rows.Count };
+        }
+
+        private string NumberText(object[] settings, int row)
+        {
+            return NumberText((long)settings[0], (long)settings[1], (long)settings[2], (int)settings[3], (string)settings[4], (string)settings[5], row);
+        }
+
+        /// <summary>
+        /// Writes the sequence values of the rows from the given row on, continuing from a number.
+        /// </summary>
+        private void Renumber(int fromRow, long firstNumber)
+        {
+            object[] settings = NumberingSettings();
+            settings[0] = firstNumber;
+            numbering = true;
+            for (int i = fromRow; i < SequenceGrid.Rows.Count; i++)
+                SequenceGrid.Rows[i].Cells[ValueColumn].Value = NumberText(settings, i - fromRow);
+            numbering = false;
+        }
+
+        private void AutoNumber()
+        {
+            if (AutoNumberCheckBox.Checked && !numbering)
+                Renumber(0, NumberSetting(StartNumberBox));
+        }
+
+        private void StartNumbering()
+        {
+            if (SequenceWorker.IsBusy)
+                return;
+            RetryButton.Visible = false;
+            SequenceWorker.RunWorkerAsync(NumberingSettings());
+        }
+
+        private void ShowColumns(Func<DataGridViewColumn, bool> visible)
+        {
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.Visible = visible(column);
+        }
+
+        private void ApplyView()
+        {
+            bool list = ListRadio.Checked;
+            foreach (DataGridViewColumn column in SequenceGrid.Columns)
+                column.Visible = !list || ListViewColumns.Contains(column.Index);
+        }
+
+        private void ApplyOptions()
+        {
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+            {
+                grid.ColumnHeadersVisible = ShowLabelsCheck.Checked;
+                grid.CellBorderStyle = ShowGridCheck.Checked ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.None;
+                grid.Font = new Font(Font.FontFamily, (float)((decimal)Font.Size * NumberBoxB.Value / 100));
+                if (LayoutCombo2.SelectedIndex >= 0)
+                    grid.AutoSizeColumnsMode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[LayoutCombo2.SelectedIndex];
+            }
+            HeaderLayout.Visible = ShowTitleCheck.Checked;
+            StatusBar.Visible = ShowFooterCheck.Checked;
+            OptionsModeCombo.Enabled = EnableOptionCheck.Checked;
+            if (VisibilityCombo.SelectedIndex >= 0)
+                ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in AllControls(child))
+                    yield return grandChild;
+            }
+        }
+
+        private static object OptionValue(Control control)
+        {
+            if (control is CheckBox check)
+                return check.Checked;
+            if (control is ComboBox combo)
+                return combo.SelectedIndex;
+            if (control is NumericUpDown number)
+                return number.Value;
+            return null;
+        }
+
+        private void ClearFilters()
+        {
+            ItemSearchTextBox.Text = string.Empty;
+            FilterTextBox.Text = string.Empty;
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+                foreach (DataGridViewRow row in DataRows(grid))
+                    row.Visible = true;
+            RefreshStatus();
+        }
+
+        private void ExportCsv(string file)
+        {
+            Func<string, string> quote = text => text.IndexOfAny(new[] { ',', '"', '\n', '\r' }) >= 0 ? "\"" + text.Replace("\"", "\"\"") + "\"" : text;
+            List<DataGridViewColumn> columns = DetailGrid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+            StringBuilder csv = new StringBuilder();
+            csv.AppendLine(string.Join(",", columns.Select(c => quote(c.HeaderText ?? string.Empty))));
+            foreach (DataGridViewRow row in DataRows(DetailGrid).Where(r => r.Visible))
+                csv.AppendLine(string.Join(",", columns.Select(c => quote(CellText(row.Cells[c.Index].Value)))));
+            File.WriteAllText(file, csv.ToString(), Encoding.UTF8);
+            Say("Exported to " + file);
+        }
+
+        private string ChooseFolder(string current)
+        {
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog { SelectedPath = current })
+                return dialog.ShowDialog(this) == DialogResult.OK ? dialog.SelectedPath : current;
+        }
+
+        #endregion
+
+        #region Form, timer and tabs
+
+        private void MainDialog_Load(object sender, EventArgs e)
+        {
+            foreach (ComboBox selector in new[] { FirstSelector, SecondSelector, ThirdSelector })
+                selector.SelectedIndex = 0;
+            SequenceGrid.ContextMenuStrip = GridContextMenu;
+            DetailGrid.ContextMenuStrip = GridContextMenu;
+            MainTabs.ContextMenuStrip = TabContextMenu;
+            FormatCombo.Items.AddRange(new object[] { "yyyy-MM-dd", "dd.MM.yyyy", "MM/dd/yyyy" });
+            AboutTitleLabel.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            AboutTitleLabel.AutoSize = true;
+            optionDefaults = AllControls(OptionsTab).Where(c => OptionValue(c) != null).ToDictionary(c => c, OptionValue);
+            RefreshStatus();
+        }
+
+        private void MainDialog_Shown(object sender, EventArgs e)
+        {
+            RefreshTimer.Start();
+        }
+
+        private void MainDialog_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            RefreshTimer.Stop();
+            SequenceWorker.CancelAsync();
+            PreviewWorker.CancelAsync();
+        }
+
+        private void RefreshTimer_Tick(object sender, EventArgs e)
+        {
+            RefreshStatus();
+        }
+
+        private void MainTabs_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (MainTabs.SelectedTab != GridTab || PreviewWorker.IsBusy)
+                return;
+            List<object[]> snapshot = SequenceGrid.Rows.Cast<DataGridViewRow>()
+                .Select(row => new[] { row.Cells[ValueColumn].Value, row.Cells[NameColumn].Value, row.Cells[5].Value, row.Cells[PathColumn].Value }).ToList();
+            PreviewWorker.RunWorkerAsync(snapshot);
+        }
+
+        #endregion
+
+        #region Workers
+
+        private void SequenceWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            object[] settings = (object[])e.Argument;
+            int rows = (int)settings[6];
+            int numbered = 0;
+            for (int i = 0; i < rows; i++)
+            {
+                if (SequenceWorker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                string text = NumberText(settings, i);
+                if (text == null)
+                    break;
+                SequenceWorker.ReportProgress((i + 1) * 100 / rows, new object[] { i, text });
+                numbered++;
+            }
+            e.Result = numbered;
+        }
+
+        private void SequenceWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            object[] state = (object[])e.UserState;
+            int row = (int)state[0];
+            numbering = true;
+            if (row < SequenceGrid.Rows.Count)
+                SequenceGrid.Rows[row].Cells[ValueColumn].Value = state[1];
+            numbering = false;
+            Say("Numbering " + e.ProgressPercentage + "%");
+        }
+
+        private void SequenceWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            foreach (DataGridViewRow row in SequenceGrid.Rows)
+                row.Cells[StatusColumn].Value = null;
+            if (e.Error != null)
+            {
+                RetryButton.Visible = true;
+                Say("Numbering failed: " + e.Error.Message);
+            }
+            else
+                Say(e.Cancelled ? "Numbering cancelled" : e.Result + " rows numbered");
+        }
+
+        private void PreviewWorker_DoWork(object sender, DoWorkEventArgs e)
+        {
+            List<object[]> snapshot = (List<object[]>)e.Argument;
+            List<object[]> rows = new List<object[]>();
+            for (int i = 0; i < snapshot.Count; i++)
+            {
+                if (PreviewWorker.CancellationPending)
+                {
+                    e.Cancel = true;
+                    return;
+                }
+                rows.Add(snapshot[i]);
+                PreviewWorker.ReportProgress((i + 1) * 100 / snapshot.Count);
+            }
+            e.Result = rows;
+        }
+
+        private void PreviewWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            Say("Register " + e.ProgressPercentage + "%");
+        }
+
+        private void PreviewWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Cancelled || e.Error != null)
+                return;
+            DetailGrid.Rows.Clear();
+            foreach (object[] values in (List<object[]>)e.Result)
+            {
+                DataGridViewRow row = DetailGrid.Rows[DetailGrid.Rows.Add()];
+                row.Cells[0].Value = values[0];
+                row.Cells[1].Value = values[1];
+                row.Cells[2].Value = values[2];
+                row.Tag = values[3];
+            }
+            Say(null);
+        }
+
+        #endregion
+
+        #region Sequence tab
+
+        private void PathBrowseButton_Click(object sender, EventArgs e)
+        {
+            PathTextBox.Text = ChooseFolder(PathTextBox.Text);
+            RefreshStatus();
+        }
+
+        private void PathClearButton_Click(object sender, EventArgs e)
+        {
+            PathTextBox.Text = string.Empty;
+            RefreshStatus();
+        }
+
+        private void PathScanButton_Click(object sender, EventArgs e)
+        {
+            ScanFolder();
+        }
+
+        private void PathOptionCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            IncludeSubfoldersCheck.Checked = PathOptionCheck.Checked;
+            if (PathTextBox.Text.Length > 0)
+                ScanFolder();
+        }
+
+        private void BrowseButton_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog { Multiselect = true })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK || dialog.FileNames.Length == 0)
+                    return;
+                AddFiles(TypeCombo.SelectedIndex == 1
+                    ? Directory.GetFiles(Path.GetDirectoryName(dialog.FileNames[0])).OrderBy(f => f, StringComparer.Ordinal)
+                    : (IEnumerable<string>)dialog.FileNames);
+            }
+        }
+
+        private void NewButton_Click(object sender, EventArgs e)
+        {
+            SequenceGrid.Rows.Add();
+            RefreshStatus();
+        }
+
+        private void InsertButton_Click(object sender, EventArgs e)
+        {
+            List<DataGridViewRow> selected = SelectedDataRows(SequenceGrid);
+            if (selected.Count == 0)
+                SequenceGrid.Rows.Add();
+            else
+                SequenceGrid.Rows.Insert(selected[0].Index, 1);
+            RefreshStatus();
+        }
+
+        private void DeleteButton_Click(object sender, EventArgs e)
+        {
+            RemoveRows(SequenceGrid, SelectedDataRows(SequenceGrid));
+        }
+
+        private void ApplyAllButton_Click(object sender, EventArgs e)
+        {
+            List<DataGridViewRow> rows = SelectedDataRows(SequenceGrid);
+            foreach (DataGridViewRow row in rows.Count > 0 ? rows : SequenceGrid.Rows.Cast<DataGridViewRow>().ToList())
+                row.Cells[ItemColumn].Value = ItemSearchTextBox.Text;
+        }
+
+        private void Input_KeyPress(object sender, KeyPressEventArgs e)
+        {
+            if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar))
+                e.Handled = true;
+        }
+
+        private void FirstSelector_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            sortKeys[0] = FirstSelector.SelectedIndex;
+            FirstActionButton.Enabled = FirstSelector.SelectedIndex >= 0;
+        }
+
+        private void SecondSelector_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            sortKeys[1] = SecondSelector.SelectedIndex;
+        }
+
+        private void ThirdSelector_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            // The last item of the third selector means no third key.
+            sortKeys[2] = ThirdSelector.SelectedIndex == ThirdSelector.Items.Count - 1 ? -1 : ThirdSelector.SelectedIndex;
+        }
+
+        private void FirstActionButton_Click(object sender, EventArgs e)
+        {
+            // Selector item i sorts by column i + 2 of the grid, that is index i + 1.
+            SortRows(SequenceGrid, sortKeys.Where(key => key >= 0).Select(key => key + 1), false);
+        }
+
+        private void SecondActionButton_Click(object sender, EventArgs e)
+        {
+            StartNumbering();
+        }
+
+        private void ThirdActionButton_Click(object sender, EventArgs e)
+        {
+            MoveSelected(-1);
+        }
+
+        private void FourthActionButton_Click(object sender, EventArgs e)
+        {
+            MoveSelected(1);
+        }
+
+        private void FifthActionButton_Click(object sender, EventArgs e)
+        {
+            SequenceWorker.CancelAsync();
+        }
+
+        private void SixthActionButton_Click(object sender, EventArgs e)
+        {
+            ClearFilters();
+        }
+
+        private void ToggleButton_Click(object sender, EventArgs e)
+        {
+            if (DisplayRadio.Checked)
+                ListRadio.Checked = true;
+            else
+                DisplayRadio.Checked = true;
+            ApplyView();
+        }
+
+        private void SequenceGrid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            SortByHeader(SequenceGrid, e.ColumnIndex);
+        }
+
+        private void SequenceGrid_CellClick(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || !(SequenceGrid.Columns[e.ColumnIndex] is DataGridViewComboBoxColumn))
+                return;
+            SequenceGrid.BeginEdit(true);
+            if (SequenceGrid.EditingControl is ComboBox combo)
+                combo.DroppedDown = true;
+        }
+
+        private void SequenceGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (numbering || e.RowIndex < 0 || e.ColumnIndex == StatusColumn)
+                return;
+            SequenceGrid.Rows[e.RowIndex].Cells[StatusColumn].Value = "*";
+            if (!AutoNumberCheckBox.Checked || e.ColumnIndex != ValueColumn)
+                return;
+            Match number = Regex.Match(Convert.ToString(SequenceGrid.Rows[e.RowIndex].Cells[ValueColumn].Value) ?? string.Empty, @"\d+(?=\D*$)");
+            if (number.Success && long.TryParse(number.Value, out long value))
+                Renumber(e.RowIndex + 1, value + NumberSetting(StepBox));
+        }
+
+        private void SequenceGrid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            e.Control.KeyPress -= Input_KeyPress;
+            if (SequenceGrid.CurrentCell.ColumnIndex == ValueColumn)
+                e.Control.KeyPress += Input_KeyPress;
+        }
+
+        private void SequenceGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            Say("Invalid value in column " + SequenceGrid.Columns[e.ColumnIndex].HeaderText);
+        }
+
+        private void SequenceGrid_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && !SequenceGrid.IsCurrentCellInEditMode)
+                RemoveRows(SequenceGrid, SelectedDataRows(SequenceGrid));
+        }
+
+        private void SequenceGrid_MouseDown(object sender, MouseEventArgs e)
+        {
+            dragRow = SequenceGrid.HitTest(e.X, e.Y).RowIndex;
+            Size size = SystemInformation.DragSize;
+            dragBox = dragRow < 0 ? Rectangle.Empty : new Rectangle(new Point(e.X - size.Width / 2, e.Y - size.Height / 2), size);
+        }
+
+        private void SequenceGrid_MouseMove(object sender, MouseEventArgs e)
+        {
+            if ((e.Button & MouseButtons.Left) == MouseButtons.Left && dragRow >= 0 && dragBox != Rectangle.Empty && !dragBox.Contains(e.X, e.Y))
+                SequenceGrid.DoDragDrop(SequenceGrid.Rows[dragRow], DragDropEffects.Move);
+        }
+
+        private void SequenceGrid_DragOver(object sender, DragEventArgs e)
+        {
+            e.Effect = DragDropEffects.Move;
+        }
+
+        private void SequenceGrid_DragDrop(object sender, DragEventArgs e)
+        {
+            if (dragRow >= 0 && e.Effect == DragDropEffects.Move)
+                MoveRow(dragRow, DropTargetRow(SequenceGrid, SequenceGrid.PointToClient(new Point(e.X, e.Y))));
+            dragRow = -1;
+        }
+
+        private void SequenceGrid_MouseUp(object sender, MouseEventArgs e)
+        {
+            dragRow = -1;
+            dragBox = Rectangle.Empty;
+        }
+
+        private void SequenceGrid_MouseCaptureChanged(object sender, EventArgs e)
+        {
+            dragBox = Rectangle.Empty;
+        }
+
+        private void RetryButton_Click(object sender, EventArgs e)
+        {
+            RetryButton.Visible = false;
+            StartNumbering();
+        }
+
+        #endregion
+
+        #region Grid tab
+
+        private void FilterButton_Click(object sender, EventArgs e)
+        {
+            DetailGrid.CurrentCell = null;
+            foreach (DataGridViewRow row in DataRows(DetailGrid))
+                row.Visible = RowMatches(row, FilterTextBox.Text);
+            RefreshStatus();
+        }
+
+        private void ApplyFilterButton_Click(object sender, EventArgs e)
+        {
+            foreach (DataGridViewRow row in DataRows(DetailGrid).Where(r => r.Visible))
+                row.Cells[2].Value = DatePicker.Value.Date;
+        }
+
+        private void ExportButton_Click(object sender, EventArgs e)
+        {
+            string name = DatePicker.Value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + ".csv";
+            if (SelectedPathTextBox.Text.Length > 0)
+            {
+                ExportCsv(Path.Combine(SelectedPathTextBox.Text, name));
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog { FileName = name, Filter = "CSV|*.csv" })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    ExportCsv(dialog.FileName);
+        }
+
+        private void BrowseFolderButton_Click(object sender, EventArgs e)
+        {
+            SelectedPathTextBox.Text = ChooseFolder(SelectedPathTextBox.Text);
+        }
+
+        private void PickButton_Click(object sender, EventArgs e)
+        {
+            SelectedPathTextBox.Text = string.Empty;
+        }
+
+        private void OpenFolderButton_Click(object sender, EventArgs e)
+        {
+            if (SelectedPathTextBox.Text.Length == 0)
+                return;
+            try
+            {
+                Process.Start(new ProcessStartInfo(SelectedPathTextBox.Text) { UseShellExecute = true });
+            }
+            catch (Exception ex)
+            {
+                Say("Cannot open " + SelectedPathTextBox.Text + ": " + ex.Message);
+            }
+        }
+
+        private void IncludeSubfoldersCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            PathOptionCheck.Checked = IncludeSubfoldersCheck.Checked;
+        }
+
+        private void DetailGrid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        {
+            SortByHeader(DetailGrid, e.ColumnIndex);
+        }
+
+        private void DetailGrid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
+        {
+            e.Control.KeyPress -= Input_KeyPress;
+            if (DetailGrid.CurrentCell.ColumnIndex == ValueColumn)
+                e.Control.KeyPress += Input_KeyPress;
+        }
+
+        private void DetailGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            Say("Invalid value in column " + DetailGrid.Columns[e.ColumnIndex].HeaderText);
+        }
+
+        private void DetailGrid_KeyUp(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && !DetailGrid.IsCurrentCellInEditMode)
+                RemoveRows(DetailGrid, SelectedDataRows(DetailGrid));
+        }
+
+        private void DetailGrid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)
+        {
+            for (int i = e.RowIndex; i < e.RowIndex + e.RowCount && i < DetailGrid.Rows.Count; i++)
+                if (!DetailGrid.Rows[i].IsNewRow && DetailGrid.Rows[i].Cells[2].Value == null)
+                    DetailGrid.Rows[i].Cells[2].Value = DateTime.Today;
+        }
+
+        private void DetailGrid_CellValueChanged(object sender, DataGridViewCellEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex != ValueColumn || !(DetailGrid.Rows[e.RowIndex].Tag is string file))
+                return;
+            foreach (DataGridViewRow row in SequenceGrid.Rows)
+                if (string.Equals(row.Cells[PathColumn].Value as string, file, StringComparison.Ordinal))
+                    row.Cells[ValueColumn].Value = DetailGrid.Rows[e.RowIndex].Cells[ValueColumn].Value;
+        }
+
+        private void DetailGrid_MouseUp(object sender, MouseEventArgs e)
+        {
+            int row = DetailGrid.HitTest(e.X, e.Y).RowIndex;
+            if (e.Button != MouseButtons.Right || row < 0)
+                return;
+            DetailGrid.ClearSelection();
+            DetailGrid.Rows[row].Selected = true;
+        }
+
+        private void DetailGrid_MouseCaptureChanged(object sender, EventArgs e)
+        {
+            RefreshStatus();
+        }
+
+        private void DetailGrid_Paint(object sender, PaintEventArgs e)
+        {
+            AlignHeaderLabels();
+        }
+
+        private void HeaderLabelsPanel_Paint(object sender, PaintEventArgs e)
+        {
+            AlignHeaderLabels();
+        }
+
+        /// <summary>
+        /// Keeps the seven group labels as wide as their column groups.
+        /// </summary>
+        private void AlignHeaderLabels()
+        {
+            int[][] groups = { new[] { 0, 1 }, new[] { 2, 3, 4 }, new[] { 5, 6, 7, 8, 9 }, new[] { 10, 11, 12, 13, 14, 15, 16 }, new[] { 17, 18, 19, 20, 21 }, new[] { 22, 23 }, new[] { 24 } };
+            for (int i = 0; i < groups.Length && i < HeaderLabelsPanel.ColumnStyles.Count; i++)
+            {
+                float width = groups[i].Where(c => DetailGrid.Columns[c].Visible).Sum(c => DetailGrid.Columns[c].Width);
+                ColumnStyle style = HeaderLabelsPanel.ColumnStyles[i];
+                if (style.SizeType != SizeType.Absolute || Math.Abs(style.Width - width) > 0.5f)
+                {
+                    style.SizeType = SizeType.Absolute;
+                    style.Width = width;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Details and Options tabs
+
+        private void FormatCombo_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            DateValuePicker.CustomFormat = FormatCombo.Text;
+        }
+
+        private void DateValuePicker_ValueChanged(object sender, EventArgs e)
+        {
+            DatePicker.Value = DateValuePicker.Value;
+        }
+
+        private void DetailsKindCombo_Leave(object sender, EventArgs e)
+        {
+            if (!int.TryParse(DetailsKindCombo.Text, out int _))
+                DetailsKindCombo.Text = string.Empty;
+        }
+
+        private void TypeCombo2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            OffsetTextBox.Enabled = TypeCombo2.SelectedIndex == TypeCombo2.Items.Count - 1;
+        }
+
+        private void EnableOptionCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            OptionsModeCombo.Enabled = EnableOptionCheck.Checked;
+        }
+
+        private void ShowLabelsCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            SequenceGrid.ColumnHeadersVisible = ShowLabelsCheck.Checked;
+            DetailGrid.ColumnHeadersVisible = ShowLabelsCheck.Checked;
+        }
+
+        private void ShowGridCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            DataGridViewCellBorderStyle style = ShowGridCheck.Checked ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.None;
+            SequenceGrid.CellBorderStyle = style;
+            DetailGrid.CellBorderStyle = style;
+        }
+
+        private void ShowTitleCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            HeaderLayout.Visible = ShowTitleCheck.Checked;
+        }
+
+        private void ShowFooterCheck_CheckedChanged(object sender, EventArgs e)
+        {
+            StatusBar.Visible = ShowFooterCheck.Checked;
+        }
+
+        private void VisibilityCombo_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
+        }
+
+        private void LayoutCombo1_Click(object sender, EventArgs e)
+        {
+            LayoutCombo1.Items.Clear();
+            LayoutCombo1.Items.AddRange(SequenceGrid.Columns.Cast<DataGridViewColumn>().Select(c => (object)c.HeaderText).ToArray());
+        }
+
+        private void LayoutCombo2_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ApplyOptions();
+        }
+
+        private void NumberBoxB_ValueChanged(object sender, EventArgs e)
+        {
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+                grid.Font = new Font(Font.FontFamily, (float)((decimal)Font.Size * NumberBoxB.Value / 100));
+        }
+
+        private void OptionsApplyButton_Click(object sender, EventArgs e)
+        {
+            ApplyOptions();
+        }
+
+        private void OptionsResetButton_Click(object sender, EventArgs e)
+        {
+            foreach (KeyValuePair<Control, object> option in optionDefaults)
+            {
+                if (option.Key is CheckBox check)
+                    check.Checked = (bool)option.Value;
+                else if (option.Key is ComboBox combo)
+                    combo.SelectedIndex = (int)option.Value;
+                else if (option.Key is NumericUpDown number)
+                    number.Value = (decimal)option.Value;
+            }
+            ApplyOptions();
+        }
+
+        #endregion
+
+        #region Menus
+
+        private void GridContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            menuGrid = GridContextMenu.SourceControl as DataGridView ?? SequenceGrid;
+            e.Cancel = !DataRows(menuGrid).Any();
+            PasteMenuItem.Enabled = Clipboard.ContainsText();
+        }
+
+        private void CopyMenuItem_Click(object sender, EventArgs e)
+        {
+            List<DataGridViewRow> rows = SelectedDataRows(menuGrid ?? SequenceGrid);
+            if (rows.Count > 0)
+                Clipboard.SetText(string.Join(Environment.NewLine, rows.Select(row => string.Join("\t", row.Cells.Cast<DataGridViewCell>().Select(cell => CellText(cell.Value))))));
+        }
+
+        private void PasteMenuItem_Click(object sender, EventArgs e)
+        {
+            foreach (string line in Clipboard.GetText().Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                DataGridViewRow row = SequenceGrid.Rows[SequenceGrid.Rows.Add()];
+                string[] fields = line.Split('\t');
+                for (int i = 0; i < fields.Length && i < StatusColumn; i++)
+                    if (!(SequenceGrid.Columns[i] is DataGridViewComboBoxColumn) || ((DataGridViewComboBoxColumn)SequenceGrid.Columns[i]).Items.Contains(fields[i]))
+                        row.Cells[i].Value = fields[i].Length > 0 ? fields[i] : null;
+            }
+            RefreshStatus();
+        }
+
+        private void DeleteMenuItem_Click(object sender, EventArgs e)
+        {
+            DataGridView grid = menuGrid ?? SequenceGrid;
+            RemoveRows(grid, SelectedDataRows(grid));
+        }
+
+        private void MoreSubItem_Click(object sender, EventArgs e)
+        {
+            DataGridView grid = menuGrid ?? SequenceGrid;
+            grid.ClearSelection();
+            foreach (DataGridViewRow row in DataRows(grid))
+                row.Selected = MoreTextBox.Text.Length > 0 && RowMatches(row, MoreTextBox.Text);
+        }
+
+        private void TabContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            e.Cancel = MainTabs.SelectedTab != SequenceTab && MainTabs.SelectedTab != GridTab;
+        }
+
+        private void TabMenuItem_Click(object sender, EventArgs e)
+        {
+            if (MainTabs.SelectedTab == SequenceTab)
+                SequenceGrid.Rows.Clear();
+            else if (MainTabs.SelectedTab == GridTab)
+                DetailGrid.Rows.Clear();
+            RefreshStatus();
+        }
+
+        #endregion
+    }
+}
