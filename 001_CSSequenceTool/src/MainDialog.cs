@@ -190,6 +190,25 @@ namespace CS_Sequence_Tool
             Say(added + " files added");
         }
 
+        private void DigitsOnlyInValueColumn(DataGridView grid, DataGridViewEditingControlShowingEventArgs e)
+        {
+            e.Control.KeyPress -= Input_KeyPress;
+            if (grid.CurrentCell.ColumnIndex == ValueColumn)
+                e.Control.KeyPress += Input_KeyPress;
+        }
+
+        private void RefuseBadValue(DataGridView grid, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+            Say("Invalid value in column " + grid.Columns[e.ColumnIndex].HeaderText);
+        }
+
+        private void DeleteSelectedOnKey(DataGridView grid, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Delete && !grid.IsCurrentCellInEditMode)
+                RemoveRows(grid, SelectedDataRows(grid));
+        }
+
         private void RemoveRows(DataGridView grid, IEnumerable<DataGridViewRow> rows)
         {
             foreach (DataGridViewRow row in rows.Where(r => !r.IsNewRow).ToList())
@@ -684,21 +703,17 @@ namespace CS_Sequence_Tool
 
         private void SequenceGrid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            e.Control.KeyPress -= Input_KeyPress;
-            if (SequenceGrid.CurrentCell.ColumnIndex == ValueColumn)
-                e.Control.KeyPress += Input_KeyPress;
+            DigitsOnlyInValueColumn(SequenceGrid, e);
         }
 
         private void SequenceGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-            e.ThrowException = false;
-            Say("Invalid value in column " + SequenceGrid.Columns[e.ColumnIndex].HeaderText);
+            RefuseBadValue(SequenceGrid, e);
         }
 
         private void SequenceGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Delete && !SequenceGrid.IsCurrentCellInEditMode)
-                RemoveRows(SequenceGrid, SelectedDataRows(SequenceGrid));
+            DeleteSelectedOnKey(SequenceGrid, e);
         }
 
         private void SequenceGrid_MouseDown(object sender, MouseEventArgs e)
@@ -810,21 +825,17 @@ namespace CS_Sequence_Tool
 
         private void DetailGrid_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
         {
-            e.Control.KeyPress -= Input_KeyPress;
-            if (DetailGrid.CurrentCell.ColumnIndex == ValueColumn)
-                e.Control.KeyPress += Input_KeyPress;
+            DigitsOnlyInValueColumn(DetailGrid, e);
         }
 
         private void DetailGrid_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-            e.ThrowException = false;
-            Say("Invalid value in column " + DetailGrid.Columns[e.ColumnIndex].HeaderText);
+            RefuseBadValue(DetailGrid, e);
         }
 
         private void DetailGrid_KeyUp(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Delete && !DetailGrid.IsCurrentCellInEditMode)
-                RemoveRows(DetailGrid, SelectedDataRows(DetailGrid));
+            DeleteSelectedOnKey(DetailGrid, e);
         }
 
         private void DetailGrid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)

@@ -232,16 +232,17 @@ namespace Tekla.Structures.Drawing.UI
     /// <summary>Answers from the picks that the host's side queued (HostSide.Picks).</summary>
     public class Picker
     {
+        /// <summary>The next pick when it is of that kind; otherwise the user interrupted (the pick is used up).</summary>
+        private static T Next<T>(params string[] prompts) where T : class
+        {
+            HostSide.Prompts.AddRange(prompts);
+            object next = HostSide.Picks.Count > 0 ? HostSide.Picks.Dequeue() : null;
+            return next as T ?? throw new PickerInterruptedException();
+        }
+
         public void PickObject(string prompt, Type[] typeFilter, out DrawingObject pickedObject, out ViewBase view, out Point pickedPoint)
         {
-            HostSide.Prompts.Add(prompt);
-            if (HostSide.Picks.Count == 0 || !(HostSide.Picks.Peek() is HostSide.ObjectPick))
-            {
-                if (HostSide.Picks.Count > 0)
-                    HostSide.Picks.Dequeue();
-                throw new PickerInterruptedException();
-            }
-            var pick = (HostSide.ObjectPick)HostSide.Picks.Dequeue();
+            var pick = Next<HostSide.ObjectPick>(prompt);
             pickedObject = pick.Object;
             view = pick.Object.View;
             pickedPoint = pick.Point;
@@ -249,15 +250,7 @@ namespace Tekla.Structures.Drawing.UI
 
         public void PickTwoPoints(string firstPrompt, string secondPrompt, out Point firstPoint, out Point secondPoint, out ViewBase view)
         {
-            HostSide.Prompts.Add(firstPrompt);
-            HostSide.Prompts.Add(secondPrompt);
-            if (HostSide.Picks.Count == 0 || !(HostSide.Picks.Peek() is HostSide.TwoPointPick))
-            {
-                if (HostSide.Picks.Count > 0)
-                    HostSide.Picks.Dequeue();
-                throw new PickerInterruptedException();
-            }
-            var pick = (HostSide.TwoPointPick)HostSide.Picks.Dequeue();
+            var pick = Next<HostSide.TwoPointPick>(firstPrompt, secondPrompt);
             firstPoint = pick.First;
             secondPoint = pick.Second;
             view = pick.View;

@@ -126,6 +126,13 @@ namespace Tekla.Structures.Model
         internal double[] Dimensions() =>
             new string(ProfileString.SkipWhile(char.IsLetter).ToArray()).Split('*', 'X', 'x')
                 .Select(s => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0).ToArray();
+
+        /// <summary>Height and width of a rectangular section; a single number is both.</summary>
+        internal double[] Section()
+        {
+            double[] d = Dimensions();
+            return new[] { d.Length > 0 ? d[0] : 0, d.Length > 1 ? d[1] : (d.Length > 0 ? d[0] : 0) };
+        }
     }
 
     public class Material
@@ -277,8 +284,8 @@ namespace Tekla.Structures.Model
 
         internal override List<List<Point>> GlobalFaces()
         {
-            double[] d = Profile.Dimensions();
-            return Box(start, end, d.Length > 0 ? d[0] : 0, d.Length > 1 ? d[1] : (d.Length > 0 ? d[0] : 0));
+            double[] section = Profile.Section();
+            return Box(start, end, section[0], section[1]);
         }
     }
 
@@ -296,10 +303,10 @@ namespace Tekla.Structures.Model
 
         internal override List<List<Point>> GlobalFaces()
         {
-            double[] d = Profile.Dimensions();
+            double[] section = Profile.Section();
             var faces = new List<List<Point>>();
             for (int i = 0; i + 1 < points.Count; i++)
-                faces.AddRange(Box((Point)points[i], (Point)points[i + 1], d.Length > 0 ? d[0] : 0, d.Length > 1 ? d[1] : (d.Length > 0 ? d[0] : 0)));
+                faces.AddRange(Box((Point)points[i], (Point)points[i + 1], section[0], section[1]));
             return faces;
         }
     }
