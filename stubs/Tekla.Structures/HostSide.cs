@@ -17,7 +17,9 @@ namespace Tekla.Structures
         private static readonly Dictionary<int, Model.ModelObject> objects = new Dictionary<int, Model.ModelObject>();
 
         /// <summary>The model folder: TEKLA_MODEL_PATH, or a temporary folder.</summary>
-        public static string ModelPath = Environment.GetEnvironmentVariable("TEKLA_MODEL_PATH") ?? Path.Combine(Path.GetTempPath(), "TeklaModel");
+        public static string ModelPath = DefaultModelPath;
+
+        private static string DefaultModelPath => Environment.GetEnvironmentVariable("TEKLA_MODEL_PATH") ?? Path.Combine(Path.GetTempPath(), "TeklaModel");
 
         /// <summary>The drawing open in the host; null when none is.</summary>
         public static Drawing.Drawing ActiveDrawing;
@@ -65,6 +67,7 @@ namespace Tekla.Structures
 
         public static void Reset()
         {
+            ModelPath = DefaultModelPath;
             objects.Clear();
             ActiveDrawing = null;
             Selection.Clear();

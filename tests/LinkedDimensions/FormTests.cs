@@ -126,10 +126,10 @@ namespace Tests.LinkedDimensions
         [Fact]
         public void TheMarkEditorAddsMovesChangesEditsAndRemovesEntriesInStepWithTheLayout()
         {
-            Directory.CreateDirectory(Path.Combine(HostSide.ModelPath, "symbols"));
-            File.WriteAllText(Path.Combine(HostSide.ModelPath, "symbols", "xsteel.sym"), "");
             using (var form = Open(null))
             {
+                Directory.CreateDirectory(Path.Combine(HostSide.ModelPath, "symbols"));
+                File.WriteAllText(Path.Combine(HostSide.ModelPath, "symbols", "xsteel.sym"), "");
                 ShowMarks(form);
                 foreach (int code in new[] { 1, 4 })
                 {

@@ -132,10 +132,14 @@ namespace Tests.SequenceTool
                 Assert.Equal("", dialog.Column(dialog.Sequence, 24)[0]);
                 Assert.Contains("3 rows numbered", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
 
-                dialog.Click("SecondActionButton");
+                // The cancel button asks the worker to stop; the worker's next check ends the work.
                 dialog.Click("FifthActionButton");
-                dialog.Wait("SequenceWorker");
+                var work = new System.ComponentModel.DoWorkEventArgs(new object[] { 1L, 1L, 0L, 0, "", "", 4 });
+                dialog.Raise("SequenceWorker_DoWork", work);
+                Assert.True(work.Cancel);
+                dialog.Raise("SequenceWorker_RunWorkerCompleted", new System.ComponentModel.RunWorkerCompletedEventArgs(null, null, true));
                 Assert.Contains("cancelled", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
+                Assert.Equal(new[] { "010", "015", "020", "" }, dialog.Column(dialog.Sequence, 0));
 
                 dialog.Get<NumericTextBox>("EndNumberBox").Text = "0";
                 dialog.Get<CheckBox>("AutoNumberCheckBox").Checked = true;
