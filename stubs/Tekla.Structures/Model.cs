@@ -289,9 +289,10 @@ namespace Tekla.Structures.Model
         }
     }
 
-    public class PolyBeam : Part
+    /// <summary>A part modelled along a contour of points.</summary>
+    public abstract class ContourPart : Part
     {
-        private ArrayList points = new ArrayList();
+        protected ArrayList points = new ArrayList();
 
         public Contour Contour
         {
@@ -300,7 +301,10 @@ namespace Tekla.Structures.Model
         }
 
         internal override List<Point> GlobalReferenceLine() => points.Cast<Point>().ToList();
+    }
 
+    public class PolyBeam : ContourPart
+    {
         internal override List<List<Point>> GlobalFaces()
         {
             double[] section = Profile.Section();
@@ -312,18 +316,8 @@ namespace Tekla.Structures.Model
     }
 
     /// <summary>A plate: its contour extruded by the profile's thickness, half to each side.</summary>
-    public class ContourPlate : Part
+    public class ContourPlate : ContourPart
     {
-        private ArrayList points = new ArrayList();
-
-        public Contour Contour
-        {
-            get => new Contour { ContourPoints = TransformationPlane.ToCurrent(points) };
-            set => points = TransformationPlane.ToGlobal(value.ContourPoints);
-        }
-
-        internal override List<Point> GlobalReferenceLine() => points.Cast<Point>().ToList();
-
         internal override List<List<Point>> GlobalFaces()
         {
             List<Point> outline = points.Cast<Point>().ToList();
