@@ -347,21 +347,19 @@ namespace CS_Sequence_Tool
                 column.Visible = !list || ListViewColumns.Contains(column.Index);
         }
 
+        /// <summary>
+        /// Applies every display option at once, each through its own handler.
+        /// </summary>
         private void ApplyOptions()
         {
-            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
-            {
-                grid.ColumnHeadersVisible = ShowLabelsCheck.Checked;
-                grid.CellBorderStyle = ShowGridCheck.Checked ? DataGridViewCellBorderStyle.Single : DataGridViewCellBorderStyle.None;
-                grid.Font = new Font(Font.FontFamily, (float)((decimal)Font.Size * NumberBoxB.Value / 100));
-                if (LayoutCombo2.SelectedIndex >= 0)
-                    grid.AutoSizeColumnsMode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[LayoutCombo2.SelectedIndex];
-            }
-            HeaderLayout.Visible = ShowTitleCheck.Checked;
-            StatusBar.Visible = ShowFooterCheck.Checked;
-            OptionsModeCombo.Enabled = EnableOptionCheck.Checked;
-            if (VisibilityCombo.SelectedIndex >= 0)
-                ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
+            ShowLabelsCheck_CheckedChanged(this, EventArgs.Empty);
+            ShowGridCheck_CheckedChanged(this, EventArgs.Empty);
+            ShowTitleCheck_CheckedChanged(this, EventArgs.Empty);
+            ShowFooterCheck_CheckedChanged(this, EventArgs.Empty);
+            EnableOptionCheck_CheckedChanged(this, EventArgs.Empty);
+            NumberBoxB_ValueChanged(this, EventArgs.Empty);
+            LayoutCombo2_SelectedIndexChanged(this, EventArgs.Empty);
+            VisibilityCombo_SelectedIndexChanged(this, EventArgs.Empty);
         }
 
         private static IEnumerable<Control> AllControls(Control parent)
@@ -951,7 +949,8 @@ namespace CS_Sequence_Tool
 
         private void VisibilityCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
+            if (VisibilityCombo.SelectedIndex >= 0)
+                ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
         }
 
         private void LayoutCombo1_Click(object sender, EventArgs e)
@@ -962,7 +961,11 @@ namespace CS_Sequence_Tool
 
         private void LayoutCombo2_SelectedIndexChanged(object sender, EventArgs e)
         {
-            ApplyOptions();
+            if (LayoutCombo2.SelectedIndex < 0)
+                return;
+            DataGridViewAutoSizeColumnsMode mode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[LayoutCombo2.SelectedIndex];
+            SequenceGrid.AutoSizeColumnsMode = mode;
+            DetailGrid.AutoSizeColumnsMode = mode;
         }
 
         private void NumberBoxB_ValueChanged(object sender, EventArgs e)
