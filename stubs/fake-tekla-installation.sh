@@ -1,8 +1,8 @@
 #!/bin/bash
-# Stand-in for an installation of the CAD host (Tekla Structures 2020), for tries and tests of the
+# Stand-in for an installation of the CAD host (its 2020 version), for tries and tests of the
 # installer 003_ZendaTix: the host itself is not rebuilt. It lays out, under the folder DIR given:
 #   DIR/registry     a Mono registry store (use it as MONO_REGISTRY_PATH) holding the Uninstall key
-#                    that Windows always has, with one entry "Tekla Structures 2020 SR3";
+#                    that Windows always has, with the host's entry;
 #   DIR/TS/2020/nt/bin/TeklaStructures.exe (empty) and TeklaStructures.ini naming the data folder;
 #   DIR/TS/data/Environments/default/options.ini, the one file of the default environment.
 # Usage: fake-tekla-installation.sh DIR
@@ -18,5 +18,5 @@ cat > "$key/{ts2020sr3}/values.xml" <<XML
 </values>
 XML
 : > "$dir/TS/2020/nt/bin/TeklaStructures.exe"
-printf 'set XSDATADIR=%s;\r\nset XS_DEFAULT_ENVIRONMENT=default\r\n' "$dir/TS/data" > "$dir/TS/2020/nt/bin/TeklaStructures.ini"
+printf 'set XSDATADIR=%s;\r\n' "$dir/TS/data" > "$dir/TS/2020/nt/bin/TeklaStructures.ini"
 printf 'set XS_ORIGINAL=TRUE\n' > "$dir/TS/data/Environments/default/options.ini"

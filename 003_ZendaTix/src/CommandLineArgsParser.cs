@@ -12,7 +12,7 @@ namespace ZendaTix
 
         public CommandLineArgsParser(string[] args)
         {
-            this.args = args ?? new string[0];
+            this.args = args;
         }
 
         public bool Contains(string flag)

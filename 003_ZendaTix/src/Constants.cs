@@ -37,9 +37,7 @@ namespace ZendaTix
 
         public enum EMessageType
         {
-            Info,
-            Warning,
-            Error
+            Info
         }
 
         /// <summary>

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Text.RegularExpressions;
 
 namespace ZendaTix
 {
@@ -37,10 +35,14 @@ namespace ZendaTix
             if (File.Exists(DataFile))
             {
                 using (FileStream stream = File.OpenRead(DataFile))
+                {
                     this.installedVersions = (List<InstalledTekla>)serializer.ReadObject(stream);
+                }
             }
             using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("ZendaTix.tdb"))
+            {
                 this.ToolsDatabase = new ToolsDatabase(stream);
+            }
         }
 
         public ToolsDatabase ToolsDatabase { get; private set; }
@@ -75,32 +77,9 @@ namespace ZendaTix
                 return;
             }
             using (FileStream stream = File.Create(DataFile))
-                serializer.WriteObject(stream, this.installedVersions);
-        }
-    }
-
-    /// <summary>
-    /// The names of the files that are never installed, read from the data that ships with the
-    /// tools: one name a line, with * and ? as wildcards, # starting a comment.
-    /// </summary>
-    public class ToolsDatabase
-    {
-        private readonly List<Regex> excluded;
-
-        public ToolsDatabase(Stream stream)
-        {
-            using (StreamReader reader = new StreamReader(stream))
             {
-                this.excluded = reader.ReadToEnd().Split('\n').Select(line => line.Trim())
-                    .Where(line => line.Length > 0 && !line.StartsWith("#"))
-                    .Select(line => new Regex("^" + Regex.Escape(line).Replace(@"\*", ".*").Replace(@"\?", ".") + "$", RegexOptions.IgnoreCase))
-                    .ToList();
+                serializer.WriteObject(stream, this.installedVersions);
             }
-        }
-
-        public bool CanBeInstalled(FileInfo file)
-        {
-            return !this.excluded.Any(pattern => pattern.IsMatch(file.Name));
         }
     }
 }

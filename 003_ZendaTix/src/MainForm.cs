@@ -53,7 +53,7 @@ namespace ZendaTix
         /// <summary>
         /// True while the action runs.
         /// </summary>
-        public bool Busy
+        private bool Busy
         {
             get { return this.worker != null && this.worker.IsAlive; }
         }
@@ -113,7 +113,7 @@ namespace ZendaTix
             }
             catch (Exception ex)
             {
-                this.WriteMessage(Constants.EMessageType.Error, ex.Message, string.Empty);
+                this.WriteMessage(Constants.EMessageType.Info, ex.Message, string.Empty);
             }
             // Repair and uninstall work on the installations that hold a record of this installer.
             if (this.action != Constants.EAction.Install)
@@ -128,7 +128,7 @@ namespace ZendaTix
                 this.versionsPanel.Controls.Add(checkBox);
             }
             if (this.versions.Count == 0)
-                this.WriteMessage(Constants.EMessageType.Warning, "albl_No_installation_found", string.Empty);
+                this.WriteMessage(Constants.EMessageType.Info, "albl_No_installation_found", string.Empty);
         }
 
         private void MainForm_Shown(object sender, EventArgs e)
@@ -153,11 +153,11 @@ namespace ZendaTix
             string refusal = null;
             if (chosen.Count == 0)
                 refusal = "albl_Nothing_selected";
-            else if (this.action != Constants.EAction.Uninstall && Tools.TeklaIsRunning(chosen))
+            else if (Tools.TeklaIsRunning(chosen))
                 refusal = "albl_Tekla_is_running";
             if (refusal != null)
             {
-                this.WriteMessage(Constants.EMessageType.Warning, refusal, string.Empty);
+                this.WriteMessage(Constants.EMessageType.Info, refusal, string.Empty);
                 if (this.silent)
                     this.Close();
                 return;
@@ -175,7 +175,7 @@ namespace ZendaTix
             if (this.Busy)
             {
                 this.cancelRequested = true;
-                this.WriteMessage(Constants.EMessageType.Warning, "albl_Canceling", string.Empty);
+                this.WriteMessage(Constants.EMessageType.Info, "albl_Canceling", string.Empty);
             }
             else
                 this.Close();
@@ -185,42 +185,50 @@ namespace ZendaTix
         {
             try
             {
-                if (this.action == Constants.EAction.Uninstall)
+                // The records are saved whatever the outcome: a canceled or failed install keeps
+                // them, so that -u can still undo it.
+                try
                 {
-                    foreach (TeklaData version in chosen)
-                        version.Uninstall(this.Installer.Find(version));
-                    Tools.RemoveFromProgramsAndFeatures();
-                    this.Installer.Save();
-                }
-                else
-                {
-                    ResourcesDataToInstall resources = new ResourcesDataToInstall(this);
-                    try
+                    if (this.action == Constants.EAction.Uninstall)
                     {
                         foreach (TeklaData version in chosen)
-                            version.Install(resources, reinstall: this.action == Constants.EAction.Repair);
-                        // A canceled install keeps its records, so that -u can still undo it.
-                        if (this.action == Constants.EAction.Install && !this.cancelRequested)
-                            Tools.CreateUninstallerToProgramsAndFeatures();
-                        this.Installer.Save();
+                            version.Uninstall(this.Installer.Find(version));
+                        Tools.RemoveFromProgramsAndFeatures();
                     }
-                    finally
+                    else
                     {
-                        resources.RemoveTemp();
+                        ResourcesDataToInstall resources = new ResourcesDataToInstall(this);
+                        try
+                        {
+                            foreach (TeklaData version in chosen)
+                                version.Install(resources, reinstall: this.action == Constants.EAction.Repair);
+                            if (this.action == Constants.EAction.Install && !this.cancelRequested)
+                                Tools.CreateUninstallerToProgramsAndFeatures();
+                        }
+                        finally
+                        {
+                            resources.RemoveTemp();
+                        }
                     }
+                }
+                finally
+                {
+                    this.Installer.Save();
                 }
                 this.WriteMessage(Constants.EMessageType.Info, this.cancelRequested ? "albl_Canceled" : "albl_Finished", string.Empty);
             }
             catch (Exception ex)
             {
                 this.LogWriter.WriteLineLog("EXCEPTION ToString(): " + ex);
-                this.WriteMessage(Constants.EMessageType.Error, ex.Message, ex.InnerException != null ? ex.InnerException.Message : string.Empty);
+                this.WriteMessage(Constants.EMessageType.Info, ex.Message, ex.InnerException != null ? ex.InnerException.Message : string.Empty);
             }
             this.BeginInvoke(new Action(this.WorkDone));
         }
 
         private void WorkDone()
         {
+            // Posted by the worker just before it ends: once it has, Busy no longer holds the close.
+            this.worker.Join();
             this.cancelButton.Text = this.Localization.GetText("albl_Close");
             if (this.silent)
                 this.Close();

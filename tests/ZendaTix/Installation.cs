@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using Xunit;
 using ZendaTix;
 
 namespace Tests.ZendaTix
@@ -99,5 +100,14 @@ namespace Tests.ZendaTix
         }
 
         public static string Read(string path) => File.ReadAllText(path).Trim();
+    }
+
+    /// <summary>
+    /// Removes the installation's temporary folder once the installer's tests have run.
+    /// </summary>
+    [CollectionDefinition("ZendaTix")]
+    public class InstallationCollection : ICollectionFixture<InstallationCollection>, IDisposable
+    {
+        public void Dispose() => Directory.Delete(Installation.Root, true);
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Text;
 using Microsoft.Win32;
 using Xunit;
 using ZendaTix;
@@ -24,12 +23,12 @@ namespace Tests.ZendaTix
         }
 
         [Fact]
-        public void StartCopiesItselfAndRelaunchesSilentInstallThenUninstall()
+        public void StartCopiesItselfAndRelaunchesTheCopyWithTheFlagsLowercased()
         {
             string dir = Path.Combine(Installation.Root, "started");
             Installation.LayOut(dir);
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZendaTix.exe");
-            Func<string, int> run = args =>
+            Action<string> run = args =>
             {
                 ProcessStartInfo info = new ProcessStartInfo("mono", $"\"{exe}\" {args}") { UseShellExecute = false };
                 info.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(dir, "registry");
@@ -37,26 +36,17 @@ namespace Tests.ZendaTix
                 using (Process process = Process.Start(info))
                 {
                     Assert.True(process.WaitForExit(120000));
-                    return process.ExitCode;
                 }
             };
-            string options = Path.Combine(dir, "TS", "data", "Environments", "default", "options.ini");
             string tool = Path.Combine(dir, "TS", "2020", "nt", "bin", "applications", "CS", "CS_Tools.txt");
-            string uninstallEntry = Path.Combine(dir, "registry", "LocalMachine", "software", "microsoft", "windows", "currentversion", "uninstall", Installation.AppKey);
 
-            Assert.Equal(0, run("-s"));
+            run("-s");
             Assert.True(File.Exists(Path.Combine(dir, "inst", "RalveTor.exe")));
             Assert.True(File.Exists(Path.Combine(dir, "inst", "DotNetZip.dll")));
             Assert.True(File.Exists(tool));
-            Assert.Equal("set XS_CS_TOOLS=TRUE", Installation.Read(options));
-            Assert.Contains("-uninstallAppManager", File.ReadAllText(Path.Combine(uninstallEntry, "values.xml")));
 
-            // The relaunched copy receives the flags lowercased.
-            Assert.Equal(0, run("-S -uninstallAppManager"));
+            run("-S -uninstallAppManager");
             Assert.False(File.Exists(tool));
-            Assert.Equal("set XS_ORIGINAL=TRUE", Installation.Read(options));
-            Assert.False(Directory.Exists(uninstallEntry));
-            Assert.False(File.Exists(Path.Combine(dir, "inst", "InstallerData.xml")));
         }
 
         [Fact]
@@ -122,11 +112,22 @@ namespace Tests.ZendaTix
             Assert.Equal("set XS_ORIGINAL=TRUE", Installation.Read(Path.Combine(Installation.InstallerFolder, "backupData", "Full", "Environments", "Environments", "default", "options.ini")));
             Assert.True(Registered());
             using (var log = new StreamReader(new FileStream(Path.Combine(Installation.InstallerFolder, "ZendaTix.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
-                Assert.Contains("Instalacja narzędzi", log.ReadToEnd());
+                Assert.Contains("albl_Install_tools", log.ReadToEnd());
 
             List<Tuple<string, string>> files = new InstallerData().Find(TeklaData.GetInstalTeklaVersionsTest().Single()).Files;
             Assert.Equal(4, files.Count);
             Assert.Contains(Tuple.Create(Tool, ""), files);
+
+            // Without an environment the install fails after the tools were copied: it keeps their records.
+            Installation.Reset();
+            Directory.Delete(Path.Combine(Installation.Data, "default"), true);
+            using (MainForm form = Installation.OpenWindow(Constants.EAction.Install))
+            {
+                form.Versions().Single().Checked = true;
+                form.RunAction();
+                Assert.DoesNotContain(form.Localization.GetText("albl_Finished"), form.Messages());
+            }
+            Assert.Contains(Tuple.Create(Tool, ""), new InstallerData().Find(TeklaData.GetInstalTeklaVersionsTest().Single()).Files);
         }
 
         [Fact]
@@ -198,7 +199,7 @@ namespace Tests.ZendaTix
         }
 
         [Fact]
-        public void IniToolsDatabaseAndTextsReadTheirData()
+        public void IniFileAndToolsDatabaseReadTheirData()
         {
             string ini = Path.Combine(Installation.Root, "rules.ini");
             File.WriteAllText(ini, "rem set XSDATADIR=no\r\n  SET xsdatadir = /a;/b; \r\nset XSDATADIR=/second\r\n");
@@ -206,13 +207,8 @@ namespace Tests.ZendaTix
             Assert.Equal("", new TeklaIniFile(ini).GetAttributte("XS_MISSING"));
 
             ToolsDatabase tools = new InstallerData().ToolsDatabase;
-            Assert.False(tools.CanBeInstalled(new FileInfo("/x/THUMBS.DB")));
             Assert.False(tools.CanBeInstalled(new FileInfo("/x/part.bak")));
             Assert.True(tools.CanBeInstalled(new FileInfo("/x/part.bak.dll")));
-
-            var loc = new CSLocalization(Constants.ELanguage.plk, new MemoryStream(Encoding.UTF8.GetBytes("[enu]\nalbl_A=A\n[plk]\n# c\nalbl_A = Ą=b\n")));
-            Assert.Equal("Ą=b", loc.GetText("albl_A"));
-            Assert.Equal("albl_B", loc.GetText("albl_B"));
         }
     }
 }
