@@ -49,7 +49,6 @@ namespace cs_net_lib
         /// <summary>One entry of a mark; its text is what it shows.</summary>
         public class MarkItem
         {
-            public int Code;
             public string Text = "";
             public SymbolInfo Symbol;
             public bool NewLine;

@@ -18,7 +18,6 @@ namespace cs_net_lib
         public class PolygonWithHoles
         {
             public Polygon contourPolygon;
-            public List<Polygon> holePolygons = new List<Polygon>();
         }
 
         /// <summary>
@@ -32,12 +31,7 @@ namespace cs_net_lib
             List<PathD> outers = union.Where(Clipper.IsPositive).ToList();
             if (outers.Count == 0)
                 return new List<PolygonWithHoles> { new PolygonWithHoles { contourPolygon = first }, new PolygonWithHoles { contourPolygon = second } };
-            return outers.Select(outer => new PolygonWithHoles
-            {
-                contourPolygon = ToPolygon(outer, z),
-                holePolygons = union.Where(h => !Clipper.IsPositive(h) && Clipper.PointInPolygon(h[0], outer) != PointInPolygonResult.IsOutside)
-                    .Select(h => ToPolygon(h, z)).ToList(),
-            }).ToList();
+            return outers.Select(outer => new PolygonWithHoles { contourPolygon = ToPolygon(outer, z) }).ToList();
         }
 
         private static PathD ToPath(Polygon polygon) => new PathD(polygon.Points.Cast<Point>().Select(p => new PointD(p.X, p.Y)));

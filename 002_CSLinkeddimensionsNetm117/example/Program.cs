@@ -46,7 +46,7 @@ namespace LinkedDimensionsExample
             Console.WriteLine("prompts: {0}", string.Join(" | ", HostSide.Prompts));
 
             bool result = plugin.Run(input);
-            Console.WriteLine("Run: {0}; the view holds {1} new objects (the licence check refuses, so nothing is drawn)", result, scene.View.Objects.Count - before);
+            Console.WriteLine("Run: {0}; the view holds {1} new objects", result, scene.View.Objects.Count - before);
             return 0;
         }
     }

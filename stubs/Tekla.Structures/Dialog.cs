@@ -132,7 +132,7 @@ namespace Tekla.Structures.Dialog.UIControls
     /// <summary>Saves and loads the form's bound values under a name, in the model's attributes folder.</summary>
     public class SaveLoad : UserControl
     {
-        public enum HelpFileTypeEnum { General, Plugin, UserDefined }
+        public enum HelpFileTypeEnum { General }
 
         private readonly ComboBox names = new ComboBox { Name = "SaveLoadNames", Width = 160, Text = "standard" };
         private readonly TextBox saveAs = new TextBox { Name = "SaveLoadSaveAs", Width = 160 };

@@ -55,7 +55,7 @@ namespace Tekla.Structures.Drawing
 
     public class View : ViewBase
     {
-        public enum ViewTypes { UnknownViewType, FrontView, TopView, BackView, BottomView, EndView, SectionView, DetailView, _3DView }
+        public enum ViewTypes { FrontView, SectionView, DetailView }
 
         public class ViewAttributes
         {
@@ -132,25 +132,19 @@ namespace Tekla.Structures.Drawing
 
     public class SymbolInfo
     {
-        public string SymbolFile;
-        public int SymbolIndex;
-
-        public SymbolInfo(string symbolFile, int symbolIndex) { SymbolFile = symbolFile; SymbolIndex = symbolIndex; }
+        public SymbolInfo(string symbolFile, int symbolIndex) { }
     }
 
     public class Symbol : DrawingObject
     {
         public class SymbolAttributes
         {
-            public double Height = 2.5;
             public double Angle;
         }
 
-        public Point InsertionPoint;
-        public SymbolInfo SymbolInfo;
         public SymbolAttributes Attributes = new SymbolAttributes();
 
-        public Symbol(ViewBase view, Point insertionPoint, SymbolInfo symbolInfo) { View = view; InsertionPoint = insertionPoint; SymbolInfo = symbolInfo; }
+        public Symbol(ViewBase view, Point insertionPoint, SymbolInfo symbolInfo) { View = view; }
     }
 
     public class PointList : List<Point> { }
@@ -165,7 +159,6 @@ namespace Tekla.Structures.Drawing
             public string LoadedFile;
 
             public StraightDimensionSetAttributes(ModelObject modelObject) { }
-            public StraightDimensionSetAttributes(string attributesFile) { LoadAttributes(attributesFile); }
 
             public bool LoadAttributes(string attributesFile)
             {
@@ -176,7 +169,6 @@ namespace Tekla.Structures.Drawing
 
         public PointList Points;
         public Vector UpVector;
-        public double Distance;
         public StraightDimensionSetAttributes Attributes;
     }
 
@@ -184,7 +176,7 @@ namespace Tekla.Structures.Drawing
     {
         public StraightDimensionSet CreateDimensionSet(ViewBase view, PointList pointList, Vector upDirection, double distance)
         {
-            var set = new StraightDimensionSet { View = view, UpVector = upDirection, Distance = distance, Attributes = new StraightDimensionSet.StraightDimensionSetAttributes((ModelObject)null) };
+            var set = new StraightDimensionSet { View = view, UpVector = upDirection, Attributes = new StraightDimensionSet.StraightDimensionSetAttributes((ModelObject)null) };
             set.Points = new PointList();
             set.Points.AddRange(pointList.Select(p => new Point(p)));
             set.Insert();

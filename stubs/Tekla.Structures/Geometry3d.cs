@@ -78,8 +78,6 @@ namespace Tekla.Structures.Geometry3d
         public LineSegment(Point point1, Point point2) { Point1 = point1; Point2 = point2; }
 
         public Vector GetDirectionVector() => new Vector(Point2 - Point1).GetNormal();
-
-        public double Length() => Distance.PointToPoint(Point1, Point2);
     }
 
     public static class Distance

@@ -23,15 +23,11 @@ namespace Tekla.Structures.Model
 {
     public class Model
     {
-        public bool GetConnectionStatus() => true;
-
         public ModelObject SelectModelObject(Identifier id) => HostSide.Find(id.ID);
 
         public WorkPlaneHandler GetWorkPlaneHandler() => new WorkPlaneHandler();
 
         public ModelInfo GetInfo() => new ModelInfo { ModelPath = HostSide.ModelPath };
-
-        public bool CommitChanges() => true;
     }
 
     public class ModelInfo
@@ -79,11 +75,7 @@ namespace Tekla.Structures.Model
 
         public bool Select() => Identifier.ID != 0 && HostSide.Find(Identifier.ID) == this;
 
-        public bool Modify() => true;
-
         public bool SetUserProperty(string name, string value) { userProperties[name] = value; return true; }
-        public bool SetUserProperty(string name, double value) { userProperties[name] = value; return true; }
-        public bool SetUserProperty(string name, int value) { userProperties[name] = value; return true; }
 
         public bool GetUserProperty(string name, ref string value) => Read(userProperties.TryGetValue(name, out object v) ? v : null, ref value);
 
@@ -95,15 +87,6 @@ namespace Tekla.Structures.Model
             if (!Read(ReportProperty(name), ref text) || !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double number))
                 return false;
             value = number;
-            return true;
-        }
-
-        public bool GetReportProperty(string name, ref int value)
-        {
-            double number = 0;
-            if (!GetReportProperty(name, ref number))
-                return false;
-            value = (int)Math.Round(number);
             return true;
         }
 
@@ -150,11 +133,10 @@ namespace Tekla.Structures.Model
         public ArrayList Points = new ArrayList();
     }
 
+    /// <summary>An assembly of the stand-in holds its main part alone.</summary>
     public class Assembly : ModelObject
     {
         private Part mainPart;
-        private readonly ArrayList secondaries = new ArrayList();
-        private readonly ArrayList subAssemblies = new ArrayList();
 
         public bool SetMainPart(Part part)
         {
@@ -163,21 +145,9 @@ namespace Tekla.Structures.Model
             return true;
         }
 
-        public bool Add(ModelObject item)
-        {
-            if (item is Assembly assembly)
-                subAssemblies.Add(assembly);
-            else if (item is Part part)
-            {
-                secondaries.Add(part);
-                part.assembly = this;
-            }
-            return true;
-        }
-
         public ModelObject GetMainPart() => mainPart;
-        public ArrayList GetSecondaries() => new ArrayList(secondaries);
-        public ArrayList GetSubAssemblies() => new ArrayList(subAssemblies);
+        public ArrayList GetSecondaries() => new ArrayList();
+        public ArrayList GetSubAssemblies() => new ArrayList();
     }
 
     public abstract class Part : ModelObject
@@ -196,8 +166,6 @@ namespace Tekla.Structures.Model
                 new Assembly().SetMainPart(this);
             return assembly;
         }
-
-        public Solid GetSolid() => GetSolid(Solid.SolidCreationTypeEnum.NORMAL);
 
         public Solid GetSolid(Solid.SolidCreationTypeEnum type) =>
             new Solid(GlobalFaces().Select(face => face.Select(TransformationPlane.ToCurrent).ToList()).ToList());
@@ -344,14 +312,11 @@ namespace Tekla.Structures.Model
 
     public class Solid
     {
-        public enum SolidCreationTypeEnum { RAW, FITTED, NORMAL, HIGH_ACCURACY }
+        public enum SolidCreationTypeEnum { HIGH_ACCURACY }
 
         private readonly List<List<Point>> faces;
 
         internal Solid(List<List<Point>> faces) { this.faces = faces; }
-
-        public Point MinimumPoint => new Point(faces.SelectMany(f => f).Min(p => p.X), faces.SelectMany(f => f).Min(p => p.Y), faces.SelectMany(f => f).Min(p => p.Z));
-        public Point MaximumPoint => new Point(faces.SelectMany(f => f).Max(p => p.X), faces.SelectMany(f => f).Max(p => p.Y), faces.SelectMany(f => f).Max(p => p.Z));
 
         public FaceEnumerator GetFaceEnumerator() => new FaceEnumerator(faces.Select(f => new Face(f)).ToList());
     }
@@ -400,7 +365,6 @@ namespace Tekla.Structures.Model
         public ArrayList GetRebarGeometries(bool withHooks) => new ArrayList(GlobalShapes().Select(points => new RebarGeometry
         {
             Shape = new PolyLine { Points = new ArrayList(points.Select(TransformationPlane.ToCurrent).ToList()) },
-            Diameter = Diameter,
         }).ToList());
 
         internal double Diameter => double.TryParse(Size, NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0;
@@ -438,7 +402,6 @@ namespace Tekla.Structures.Model
     public class RebarGeometry
     {
         public PolyLine Shape;
-        public double Diameter;
     }
 }
 

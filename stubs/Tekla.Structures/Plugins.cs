@@ -16,7 +16,7 @@ namespace Tekla.Structures.Plugins
             internal Point Point;
         }
 
-        public enum UpdateMode { INPUT_CHANGED, DRAWING_OPENED, DO_NOT_UPDATE }
+        public enum UpdateMode { INPUT_CHANGED }
 
         public abstract List<InputDefinition> DefineInput();
         public abstract bool Run(List<InputDefinition> Input);
@@ -33,8 +33,7 @@ namespace Tekla.Structures.Plugins
     [AttributeUsage(AttributeTargets.Class)]
     public class PluginAttribute : Attribute
     {
-        public string Name;
-        public PluginAttribute(string name) { Name = name; }
+        public PluginAttribute(string name) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -47,8 +46,7 @@ namespace Tekla.Structures.Plugins
     [AttributeUsage(AttributeTargets.Class)]
     public class UpdateModeAttribute : Attribute
     {
-        public DrawingPluginBase.UpdateMode Mode;
-        public UpdateModeAttribute(DrawingPluginBase.UpdateMode mode) { Mode = mode; }
+        public UpdateModeAttribute(DrawingPluginBase.UpdateMode mode) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -54,16 +54,16 @@ namespace Tests.CsNetLib
             var box = new Beam { StartPoint = new Point(0, 0, 0), EndPoint = new Point(1000, 0, 0) };
             box.Profile.ProfileString = "200*100";
             var cut = new Intersect.PlaneSolidIntersect(new Model());
-            ArrayList pieces = cut.PlaneIntersectPolygonsWithHoles(box, new Point(0, 0, 50), new Point(1, 0, 50), new Point(0, 1, 50), Solid.SolidCreationTypeEnum.NORMAL);
+            ArrayList pieces = cut.PlaneIntersectPolygonsWithHoles(box, new Point(0, 0, 50), new Point(1, 0, 50), new Point(0, 1, 50), Solid.SolidCreationTypeEnum.HIGH_ACCURACY);
             Assert.Equal("0,50 0,-50 1000,50 1000,-50", Outline((ArrayList)pieces[0]));
             Assert.Equal(1, pieces.Count);
-            Assert.Empty(cut.PlaneIntersectPolygonsWithHoles(box, new Point(0, 0, 500), new Point(1, 0, 500), new Point(0, 1, 500), Solid.SolidCreationTypeEnum.NORMAL));
+            Assert.Empty(cut.PlaneIntersectPolygonsWithHoles(box, new Point(0, 0, 500), new Point(1, 0, 500), new Point(0, 1, 500), Solid.SolidCreationTypeEnum.HIGH_ACCURACY));
 
             var l = new ContourPlate();
             l.Profile.ProfileString = "PL100";
             l.Contour = new Contour { ContourPoints = new ArrayList { new Point(0, 0), new Point(300, 0), new Point(300, 100), new Point(100, 100), new Point(100, 300), new Point(0, 300) } };
-            Assert.Equal("0,0 0,300 100,100 100,300 300,0 300,100", Outline((ArrayList)cut.PlaneIntersectPolygonsWithHoles(l, new Point(), new Point(1, 0), new Point(0, 1), Solid.SolidCreationTypeEnum.NORMAL)[0]));
-            List<List<Point>> faces = Intersect.GetPartFacesPoints(l, Solid.SolidCreationTypeEnum.NORMAL);
+            Assert.Equal("0,0 0,300 100,100 100,300 300,0 300,100", Outline((ArrayList)cut.PlaneIntersectPolygonsWithHoles(l, new Point(), new Point(1, 0), new Point(0, 1), Solid.SolidCreationTypeEnum.HIGH_ACCURACY)[0]));
+            List<List<Point>> faces = Intersect.GetPartFacesPoints(l, Solid.SolidCreationTypeEnum.HIGH_ACCURACY);
             ArrayList atTop = cut.PlaneIntersectPolygonsWithHoles(faces, new Point(0, 0, 50), new Point(1, 0, 50), new Point(0, 1, 50));
             Assert.Equal(6, ((ArrayList)((ArrayList)atTop[0])[0]).Count);
         }

@@ -110,6 +110,7 @@ namespace Tests.LinkedDimensions
             Get<ComboBox>(form, "comboBox_createUpDim").SelectedIndex = 1;
             Get<CheckBox>(form, "checkBox_inclPartCount").Checked = false;
             Get<TextBox>(form, "textBox_minDistance").Text = "35";
+            Get<TextBox>(form, "textBox_embedFilter").Text = "CONCRETE";
             Click(form, "button_ok");
             Assert.False(form.Visible);
 
@@ -118,9 +119,10 @@ namespace Tests.LinkedDimensions
             Assert.Equal(1, data.CreateUpDimension);
             Assert.Equal(0, data.TagIncludesPartCount);
             Assert.Equal(35, data.MinDistance);
-            Assert.Equal("EMBEDS", data.EmbedFilter);
+            Assert.Equal("CONCRETE", data.EmbedFilter);
             Assert.Equal("1,0,4.1.4.3", data.MarkItems);
-            Assert.Equal(6, new CS_Linked_dimensions_Net_m117.LinkedDimensions(data).DefineInput().Count);
+            // The rebar does not pass the concrete filter: it is no longer among the inputs.
+            Assert.Equal(5, new CS_Linked_dimensions_Net_m117.LinkedDimensions(data).DefineInput().Count);
         }
 
         [Fact]
@@ -177,7 +179,7 @@ namespace Tests.LinkedDimensions
                 Select(form, "listBox_markItems", 1);
                 Select(form, "listBox_markItems", 0);
                 Assert.Equal("4.1.4.3,5.2.1.0,1", form.markItems);
-                Assert.Equal(2, Get<ComboBox>(form, "comboBox_unit").SelectedIndex + 1);
+                Assert.Equal(1, Get<ComboBox>(form, "comboBox_unit").SelectedIndex);
 
                 Click(form, "button_upMarkItem");
                 Select(form, "listBox_markItems", 2);

@@ -6,7 +6,6 @@ using LinkedDimensionsExample;
 using Tekla.Structures;
 using Tekla.Structures.Drawing;
 using Tekla.Structures.Geometry3d;
-using Tekla.Structures.Plugins;
 using ModelPart = Tekla.Structures.Model.Part;
 using Reinforcement = Tekla.Structures.Model.Reinforcement;
 
@@ -24,11 +23,10 @@ namespace Tests.LinkedDimensions
         private static void Set(object plugin, string field, object value) =>
             typeof(CS_Linked_dimensions_Net_m117.LinkedDimensions).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(plugin, value);
 
-        /// <summary>DefineInput, then what Run sets up from its input, then DrawParts.</summary>
+        /// <summary>What Run sets up from the input that DefineInput gives, then DrawParts.</summary>
         public static CS_Linked_dimensions_Net_m117.LinkedDimensions Draw(Scene scene)
         {
             var plugin = Create();
-            List<DrawingPluginBase.InputDefinition> input = plugin.DefineInput();
             var model = new Tekla.Structures.Model.Model();
             Set(plugin, "m_View", scene.View);
             Set(plugin, "m_ReferencePoint1", new Point(6500, 4000));

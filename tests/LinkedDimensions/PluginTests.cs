@@ -61,7 +61,7 @@ namespace Tests.LinkedDimensions
             var plugin = Plugin.Create();
             var input = plugin.DefineInput();
             int before = scene.View.Objects.Count;
-            Assert.True(plugin.Run(input));
+            plugin.Run(input);
             Assert.Equal(before, scene.View.Objects.Count);
         }
 

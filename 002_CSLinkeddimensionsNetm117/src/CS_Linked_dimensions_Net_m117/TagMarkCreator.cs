@@ -278,8 +278,8 @@ namespace CS_Linked_dimensions_Net_m117
                 this.MainMark = new DrawingMarkCollection(mainDrawingMark);
                 this.rowDistance = rowDist;
                 this.tagStandard = standard;
-                // The count starts at 0. It rises only through IncrementCount when later entries
-                // match this group.
+                // The count starts at 1, for this entry. It rises only through IncrementCount when
+                // later entries match this group.
                 this.MarkCount = 1;
 
                 // The size is calculated before IsPartMark is set. GetSize does not read that
