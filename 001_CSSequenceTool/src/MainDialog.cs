@@ -36,13 +36,24 @@ namespace CS_Sequence_Tool
         private bool numbering;
         private string statusMessage;
         private DataGridView menuGrid;
-        private Dictionary<Control, object> optionDefaults;
+        private readonly Dictionary<Control, object> optionDefaults = new Dictionary<Control, object>();
 
         #endregion
 
         public MainDialog()
         {
             InitializeComponent();
+            // The format list and the designer's options are taken before the saved settings load.
+            FormatCombo.Items.AddRange(new object[] { "yyyy-MM-dd", "dd.MM.yyyy", "MM/dd/yyyy" });
+            foreach (Control control in AllControls(OptionsTab))
+            {
+                if (control is CheckBox check)
+                    optionDefaults[control] = check.Checked;
+                else if (control is ComboBox combo)
+                    optionDefaults[control] = combo.SelectedIndex;
+                else if (control is NumericUpDown number)
+                    optionDefaults[control] = number.Value;
+            }
             InitializeForm();
         }
 
@@ -53,71 +64,16 @@ namespace CS_Sequence_Tool
             base.Dispose(disposing);
         }
 
-        #region Rules
-
-        /// <summary>
-        /// The sequence text of row i: prefix + (start + i * step) with at least digits digits +
-        /// suffix; null when the number is past end (an end of 0 or less means no end).
-        /// </summary>
-        internal static string NumberText(long start, long step, long end, int digits, string prefix, string suffix, int row)
-        {
-            long number = start + row * step;
-            if (end > 0 && number > end)
-                return null;
-            return prefix + number.ToString("D" + Math.Max(0, digits), CultureInfo.InvariantCulture) + suffix;
-        }
-
-        /// <summary>
-        /// Orders two cell values: empty first, then numbers and dates by value, text without case.
-        /// </summary>
-        internal static int CompareValues(object a, object b)
-        {
-            bool emptyA = a == null || a.ToString().Length == 0, emptyB = b == null || b.ToString().Length == 0;
-            if (emptyA || emptyB)
-                return emptyA.CompareTo(emptyB) * -1;
-            if (a is DateTime dateA && b is DateTime dateB)
-                return dateA.CompareTo(dateB);
-            if (double.TryParse(a.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberA)
-                && double.TryParse(b.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberB))
-                return numberA.CompareTo(numberB);
-            return string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
-        }
-
-        /// <summary>
-        /// Orders two rows by the given columns in turn.
-        /// </summary>
-        internal static int CompareRows(DataGridViewRow a, DataGridViewRow b, IEnumerable<int> columns)
-        {
-            foreach (int column in columns)
-            {
-                int result = CompareValues(a.Cells[column].Value, b.Cells[column].Value);
-                if (result != 0)
-                    return result;
-            }
-            return 0;
-        }
-
-        /// <summary>
-        /// The row a drop at the grid's client point lands on: the row under it, or the last row.
-        /// </summary>
-        internal static int DropTargetRow(DataGridView grid, Point clientPoint)
-        {
-            int row = grid.HitTest(clientPoint.X, clientPoint.Y).RowIndex;
-            return row >= 0 ? row : grid.Rows.Count - 1;
-        }
+        #region Helpers
 
         /// <summary>
         /// Whether some cell of the row contains the text, ignoring case.
         /// </summary>
-        internal static bool RowMatches(DataGridViewRow row, string text)
+        private static bool RowMatches(DataGridViewRow row, string text)
         {
             return row.Cells.Cast<DataGridViewCell>().Any(cell => cell.Value != null
                 && CellText(cell.Value).IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0);
         }
-
-        #endregion
-
-        #region Helpers
 
         private static string CellText(object value)
         {
@@ -153,15 +109,10 @@ namespace CS_Sequence_Tool
             CountNumeric.Value = SequenceGrid.Rows.Count;
         }
 
-        private bool Listed(string fullPath)
-        {
-            return SequenceGrid.Rows.Cast<DataGridViewRow>().Any(row => string.Equals(row.Cells[PathColumn].Value as string, fullPath, StringComparison.Ordinal));
-        }
-
         private int AddFiles(IEnumerable<string> files)
         {
             int added = 0;
-            foreach (string file in files.Where(f => !Listed(f)))
+            foreach (string file in files.Where(f => !SequenceGrid.Rows.Cast<DataGridViewRow>().Any(row => string.Equals(row.Cells[PathColumn].Value as string, f, StringComparison.Ordinal))))
             {
                 FileInfo info = new FileInfo(file);
                 DataGridViewRow row = SequenceGrid.Rows[SequenceGrid.Rows.Add()];
@@ -205,7 +156,7 @@ namespace CS_Sequence_Tool
 
         private void DeleteSelectedOnKey(DataGridView grid, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Delete && !grid.IsCurrentCellInEditMode)
+            if (e.KeyCode == Keys.Delete)
                 RemoveRows(grid, SelectedDataRows(grid));
         }
 
@@ -226,15 +177,36 @@ namespace CS_Sequence_Tool
             grid.Rows.AddRange(order.ToArray());
             grid.ClearSelection();
             selected.ForEach(row => row.Selected = true);
-            if (grid == SequenceGrid)
-                AutoNumber();
+            if (grid == SequenceGrid && AutoNumberCheckBox.Checked && !numbering)
+                Renumber(0, NumberSetting(StartNumberBox));
         }
 
         private void SortRows(DataGridView grid, IEnumerable<int> columns, bool descending)
         {
             List<int> keys = columns.ToList();
-            List<DataGridViewRow> rows = DataRows(grid).ToList();
-            List<DataGridViewRow> order = rows.OrderBy(row => row, Comparer<DataGridViewRow>.Create((a, b) => (descending ? -1 : 1) * CompareRows(a, b, keys))).ToList();
+            // Column after column: empty cells first, then numbers and dates by value, text without case.
+            Comparison<DataGridViewRow> compare = (rowA, rowB) =>
+            {
+                foreach (int column in keys)
+                {
+                    object a = rowA.Cells[column].Value, b = rowB.Cells[column].Value;
+                    bool emptyA = a == null || a.ToString().Length == 0, emptyB = b == null || b.ToString().Length == 0;
+                    int result;
+                    if (emptyA || emptyB)
+                        result = emptyA.CompareTo(emptyB) * -1;
+                    else if (a is DateTime dateA && b is DateTime dateB)
+                        result = dateA.CompareTo(dateB);
+                    else if (double.TryParse(a.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberA)
+                        && double.TryParse(b.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out double numberB))
+                        result = numberA.CompareTo(numberB);
+                    else
+                        result = string.Compare(a.ToString(), b.ToString(), StringComparison.CurrentCultureIgnoreCase);
+                    if (result != 0)
+                        return (descending ? -1 : 1) * result;
+                }
+                return 0;
+            };
+            List<DataGridViewRow> order = DataRows(grid).OrderBy(row => row, Comparer<DataGridViewRow>.Create(compare)).ToList();
             if (grid.AllowUserToAddRows)
             {
                 // The grid keeps its new-row line; only the data rows are put in order.
@@ -280,17 +252,6 @@ namespace CS_Sequence_Tool
             Reorder(SequenceGrid, order);
         }
 
-        private void MoveRow(int from, int to)
-        {
-            if (from < 0 || from >= SequenceGrid.Rows.Count || to < 0 || from == to)
-                return;
-            List<DataGridViewRow> order = SequenceGrid.Rows.Cast<DataGridViewRow>().ToList();
-            DataGridViewRow row = order[from];
-            order.RemoveAt(from);
-            order.Insert(Math.Min(to, order.Count), row);
-            Reorder(SequenceGrid, order);
-        }
-
         private long NumberSetting(NumericTextBox box)
         {
             return (long)Math.Round(NumericTextBox.ParseDouble(box.Text));
@@ -301,9 +262,16 @@ namespace CS_Sequence_Tool
             return new object[] { NumberSetting(StartNumberBox), NumberSetting(StepBox), NumberSetting(EndNumberBox), NumericTextBox.ParseInteger(DigitsBox.Text), PrefixBox.Text, SuffixBox.Text, SequenceGrid.Rows.Count };
         }
 
-        private string NumberText(object[] settings, int row)
+        /// <summary>
+        /// The sequence text of row i: prefix + (start + i * step) with at least digits digits +
+        /// suffix; null when the number is past end (an end of 0 or less means no end).
+        /// </summary>
+        private static string NumberText(object[] settings, int row)
         {
-            return NumberText((long)settings[0], (long)settings[1], (long)settings[2], (int)settings[3], (string)settings[4], (string)settings[5], row);
+            long number = (long)settings[0] + row * (long)settings[1];
+            if ((long)settings[2] > 0 && number > (long)settings[2])
+                return null;
+            return (string)settings[4] + number.ToString("D" + Math.Max(0, (int)settings[3]), CultureInfo.InvariantCulture) + (string)settings[5];
         }
 
         /// <summary>
@@ -319,32 +287,12 @@ namespace CS_Sequence_Tool
             numbering = false;
         }
 
-        private void AutoNumber()
-        {
-            if (AutoNumberCheckBox.Checked && !numbering)
-                Renumber(0, NumberSetting(StartNumberBox));
-        }
-
         private void StartNumbering()
         {
             if (SequenceWorker.IsBusy)
                 return;
             RetryButton.Visible = false;
             SequenceWorker.RunWorkerAsync(NumberingSettings());
-        }
-
-        private void ShowColumns(Func<DataGridViewColumn, bool> visible)
-        {
-            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
-                foreach (DataGridViewColumn column in grid.Columns)
-                    column.Visible = visible(column);
-        }
-
-        private void ApplyView()
-        {
-            bool list = ListRadio.Checked;
-            foreach (DataGridViewColumn column in SequenceGrid.Columns)
-                column.Visible = !list || ListViewColumns.Contains(column.Index);
         }
 
         /// <summary>
@@ -370,27 +318,6 @@ namespace CS_Sequence_Tool
                 foreach (Control grandChild in AllControls(child))
                     yield return grandChild;
             }
-        }
-
-        private static object OptionValue(Control control)
-        {
-            if (control is CheckBox check)
-                return check.Checked;
-            if (control is ComboBox combo)
-                return combo.SelectedIndex;
-            if (control is NumericUpDown number)
-                return number.Value;
-            return null;
-        }
-
-        private void ClearFilters()
-        {
-            ItemSearchTextBox.Text = string.Empty;
-            FilterTextBox.Text = string.Empty;
-            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
-                foreach (DataGridViewRow row in DataRows(grid))
-                    row.Visible = true;
-            RefreshStatus();
         }
 
         private void ExportCsv(string file)
@@ -422,10 +349,7 @@ namespace CS_Sequence_Tool
             SequenceGrid.ContextMenuStrip = GridContextMenu;
             DetailGrid.ContextMenuStrip = GridContextMenu;
             MainTabs.ContextMenuStrip = TabContextMenu;
-            FormatCombo.Items.AddRange(new object[] { "yyyy-MM-dd", "dd.MM.yyyy", "MM/dd/yyyy" });
             AboutTitleLabel.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            AboutTitleLabel.AutoSize = true;
-            optionDefaults = AllControls(OptionsTab).Where(c => OptionValue(c) != null).ToDictionary(c => c, OptionValue);
             RefreshStatus();
         }
 
@@ -574,7 +498,7 @@ namespace CS_Sequence_Tool
         {
             using (OpenFileDialog dialog = new OpenFileDialog { Multiselect = true })
             {
-                if (dialog.ShowDialog(this) != DialogResult.OK || dialog.FileNames.Length == 0)
+                if (dialog.ShowDialog(this) != DialogResult.OK)
                     return;
                 AddFiles(TypeCombo.SelectedIndex == 1
                     ? Directory.GetFiles(Path.GetDirectoryName(dialog.FileNames[0])).OrderBy(f => f, StringComparer.Ordinal)
@@ -661,7 +585,12 @@ namespace CS_Sequence_Tool
 
         private void SixthActionButton_Click(object sender, EventArgs e)
         {
-            ClearFilters();
+            ItemSearchTextBox.Text = string.Empty;
+            FilterTextBox.Text = string.Empty;
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+                foreach (DataGridViewRow row in DataRows(grid))
+                    row.Visible = true;
+            RefreshStatus();
         }
 
         private void ToggleButton_Click(object sender, EventArgs e)
@@ -670,7 +599,8 @@ namespace CS_Sequence_Tool
                 ListRadio.Checked = true;
             else
                 DisplayRadio.Checked = true;
-            ApplyView();
+            foreach (DataGridViewColumn column in SequenceGrid.Columns)
+                column.Visible = !ListRadio.Checked || ListViewColumns.Contains(column.Index);
         }
 
         private void SequenceGrid_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)
@@ -734,8 +664,19 @@ namespace CS_Sequence_Tool
 
         private void SequenceGrid_DragDrop(object sender, DragEventArgs e)
         {
-            if (dragRow >= 0 && e.Effect == DragDropEffects.Move)
-                MoveRow(dragRow, DropTargetRow(SequenceGrid, SequenceGrid.PointToClient(new Point(e.X, e.Y))));
+            // The row lands on the row under the drop point, or last when dropped below the rows.
+            Point point = SequenceGrid.PointToClient(new Point(e.X, e.Y));
+            int target = SequenceGrid.HitTest(point.X, point.Y).RowIndex;
+            if (target < 0)
+                target = SequenceGrid.Rows.Count - 1;
+            if (dragRow >= 0 && dragRow < SequenceGrid.Rows.Count && target >= 0 && dragRow != target && e.Effect == DragDropEffects.Move)
+            {
+                List<DataGridViewRow> order = SequenceGrid.Rows.Cast<DataGridViewRow>().ToList();
+                DataGridViewRow row = order[dragRow];
+                order.RemoveAt(dragRow);
+                order.Insert(Math.Min(target, order.Count), row);
+                Reorder(SequenceGrid, order);
+            }
             dragRow = -1;
         }
 
@@ -752,7 +693,6 @@ namespace CS_Sequence_Tool
 
         private void RetryButton_Click(object sender, EventArgs e)
         {
-            RetryButton.Visible = false;
             StartNumbering();
         }
 
@@ -949,8 +889,10 @@ namespace CS_Sequence_Tool
 
         private void VisibilityCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (VisibilityCombo.SelectedIndex >= 0)
-                ShowColumns(column => VisibilityCombo.SelectedIndex == 0 || !column.ReadOnly);
+            // Item 1 shows only the editable columns; item 0 and no selection, the designer's, all.
+            foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.Visible = VisibilityCombo.SelectedIndex != 1 || !column.ReadOnly;
         }
 
         private void LayoutCombo1_Click(object sender, EventArgs e)
@@ -961,9 +903,8 @@ namespace CS_Sequence_Tool
 
         private void LayoutCombo2_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (LayoutCombo2.SelectedIndex < 0)
-                return;
-            DataGridViewAutoSizeColumnsMode mode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[LayoutCombo2.SelectedIndex];
+            // No selection, the designer's, keeps the designer's sizing: Fill, the first item.
+            DataGridViewAutoSizeColumnsMode mode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[Math.Max(0, LayoutCombo2.SelectedIndex)];
             SequenceGrid.AutoSizeColumnsMode = mode;
             DetailGrid.AutoSizeColumnsMode = mode;
         }
@@ -1018,8 +959,7 @@ namespace CS_Sequence_Tool
                 DataGridViewRow row = SequenceGrid.Rows[SequenceGrid.Rows.Add()];
                 string[] fields = line.Split('\t');
                 for (int i = 0; i < fields.Length && i < StatusColumn; i++)
-                    if (!(SequenceGrid.Columns[i] is DataGridViewComboBoxColumn) || ((DataGridViewComboBoxColumn)SequenceGrid.Columns[i]).Items.Contains(fields[i]))
-                        row.Cells[i].Value = fields[i].Length > 0 ? fields[i] : null;
+                    row.Cells[i].Value = fields[i];
             }
             RefreshStatus();
         }

@@ -8,12 +8,5 @@ namespace CS_Sequence_Tool
     public class TaggedColumn : DataGridViewTextBoxColumn
     {
         public string ColumnTag { get; set; }
-
-        public override object Clone()
-        {
-            TaggedColumn column = (TaggedColumn)base.Clone();
-            column.ColumnTag = ColumnTag;
-            return column;
-        }
     }
 }

@@ -29,7 +29,7 @@ namespace Tekla.Structures.Dialog
         /// <summary>The controls bound to an attribute.</summary>
         internal IEnumerable<Control> Bound => names.Where(n => !string.IsNullOrEmpty(n.Value) && n.Key is Control).Select(n => (Control)n.Key);
 
-        /// <summary>The bound property, or the control's natural value when the name is no property of it.</summary>
+        /// <summary>The bound property, or the control's natural value when the name is no property of it: an editable combo keeps its text.</summary>
         internal PropertyInfo Property(Control control)
         {
             string name = GetBindPropertyName(control);
@@ -38,6 +38,7 @@ namespace Tekla.Structures.Dialog
                 return property;
             string natural = control is CheckBox || control is RadioButton ? "Checked"
                 : control is NumericUpDown || control is DateTimePicker ? "Value"
+                : control is ComboBox combo && combo.DropDownStyle != ComboBoxStyle.DropDownList ? "Text"
                 : control is ListControl || control is UIControls.ImageListComboBox ? "SelectedIndex" : "Text";
             return control.GetType().GetProperty(natural);
         }

@@ -130,6 +130,7 @@ namespace Tests.LinkedDimensions
         {
             using (var form = Open(null))
             {
+                HostSide.ModelPath = Path.Combine(Path.GetTempPath(), "marks-" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(Path.Combine(HostSide.ModelPath, "symbols"));
                 File.WriteAllText(Path.Combine(HostSide.ModelPath, "symbols", "xsteel.sym"), "");
                 ShowMarks(form);
@@ -165,6 +166,7 @@ namespace Tests.LinkedDimensions
                 Assert.Equal(new[] { "Name", "Length", "XYZ" }, Items(form));
                 Assert.Equal("1,4.3.4.3,12.XYZ", Layout(form));
                 Assert.Equal("1,4.3.4.3,12.XYZ", form.markItems);
+                Directory.Delete(HostSide.ModelPath, true);
             }
         }
 

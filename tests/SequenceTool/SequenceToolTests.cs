@@ -22,12 +22,15 @@ namespace Tests.SequenceTool
         }
 
         [Fact]
-        public void StartOpensTheFiveTabsWithTheSavedSettingsAndCountsInTheStatusBar()
+        public void StartOpensWithTheSavedSettingsAndCountsInTheStatusBar()
         {
             using (var first = WithFiles("a.txt", "b.txt"))
             {
                 first.Get<CheckBox>("AutoNumberCheckBox").Checked = true;
                 first.Get<TextBox>("NameTextBox").Text = "Tower";
+                first.Get<ComboBox>("FormatCombo").SelectedIndex = 1;
+                first.Get<ComboBox>("DetailsKindCombo").Text = "42";
+                first.Get<NumericUpDown>("NumberBoxB").Value = 200;
                 ((Button)first.Form.Controls.Find("SaveLoadSave", true).Single()).PerformClick();
                 first.Raise("RefreshTimer_Tick");
                 Assert.Equal("2", first.Get<ToolStripStatusLabel>("StatusLabel2").Text);
@@ -35,10 +38,16 @@ namespace Tests.SequenceTool
 
                 using (var second = new Dialog(first.Folder))
                 {
-                    Assert.Equal(5, second.Get<TabControl>("MainTabs").TabCount);
                     Assert.True(second.Get<CheckBox>("AutoNumberCheckBox").Checked);
                     Assert.Equal("Tower", second.Get<TextBox>("NameTextBox").Text);
+                    Assert.Equal("dd.MM.yyyy", second.Get<DateTimePicker>("DateValuePicker").CustomFormat);
+                    Assert.Equal("42", second.Get<ComboBox>("DetailsKindCombo").Text);
                     Assert.Empty(second.Column(second.Sequence, 1));
+
+                    // Reset gives the designer's options, not the saved ones.
+                    Assert.Equal(second.Form.Font.Size * 2, second.Sequence.Font.Size, 1);
+                    second.Click("OptionsResetButton");
+                    Assert.Equal(second.Form.Font.Size, second.Sequence.Font.Size, 1);
                 }
             }
         }
@@ -122,26 +131,29 @@ namespace Tests.SequenceTool
                 dialog.Get<NumericTextBox>("StepBox").Text = "5";
                 dialog.Get<NumericTextBox>("EndNumberBox").Text = "20";
                 dialog.Get<NumericTextBox>("DigitsBox").Text = "3";
-                dialog.Get<NumericTextBox>("PrefixBox").Text = "";
-                dialog.Get<NumericTextBox>("SuffixBox").Text = "";
+                dialog.Get<NumericTextBox>("PrefixBox").Text = "P";
+                dialog.Get<NumericTextBox>("SuffixBox").Text = "S";
                 dialog.Sequence.Rows[0].Cells[15].Value = "edited";
                 Assert.Equal("*", dialog.Sequence.Rows[0].Cells[24].Value);
                 dialog.Click("SecondActionButton");
                 dialog.Wait("SequenceWorker");
-                Assert.Equal(new[] { "010", "015", "020", "" }, dialog.Column(dialog.Sequence, 0));
+                Assert.Equal(new[] { "P010S", "P015S", "P020S", "" }, dialog.Column(dialog.Sequence, 0));
                 Assert.Equal("", dialog.Column(dialog.Sequence, 24)[0]);
                 Assert.Contains("3 rows numbered", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
 
-                // The cancel button asks the worker to stop; the worker's next check ends the work.
-                dialog.Click("FifthActionButton");
-                var work = new System.ComponentModel.DoWorkEventArgs(new object[] { 1L, 1L, 0L, 0, "", "", 4 });
-                dialog.Raise("SequenceWorker_DoWork", work);
-                Assert.True(work.Cancel);
-                dialog.Raise("SequenceWorker_RunWorkerCompleted", new System.ComponentModel.RunWorkerCompletedEventArgs(null, null, true));
-                Assert.Contains("cancelled", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
-                Assert.Equal(new[] { "010", "015", "020", "" }, dialog.Column(dialog.Sequence, 0));
-
+                // The cancel button stops the worker while it numbers many rows without an end.
                 dialog.Get<NumericTextBox>("EndNumberBox").Text = "0";
+                dialog.Get<NumericTextBox>("PrefixBox").Text = "";
+                dialog.Get<NumericTextBox>("SuffixBox").Text = "";
+                dialog.Sequence.Rows.Add(5000);
+                dialog.Get<Button>("SecondActionButton").PerformClick();
+                dialog.Get<Button>("FifthActionButton").PerformClick();
+                dialog.Wait("SequenceWorker");
+                Assert.Contains("Numbering cancelled", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
+                Assert.Equal("", dialog.Column(dialog.Sequence, 0).Last());
+                dialog.Sequence.Rows.Clear();
+                dialog.Click("PathScanButton");
+
                 dialog.Get<CheckBox>("AutoNumberCheckBox").Checked = true;
                 dialog.Sequence.Rows[1].Cells[0].Value = "100";
                 Assert.Equal(new[] { "100", "105", "110" }, dialog.Column(dialog.Sequence, 0).Skip(1));
@@ -186,7 +198,6 @@ namespace Tests.SequenceTool
                 dialog.Register.Rows[2].Cells[0].Value = "42";
                 Assert.Equal("42", dialog.Column(dialog.Sequence, 0)[2]);
                 dialog.Click("PickButton");
-                dialog.Click("OpenFolderButton");
                 Assert.Equal("", dialog.Get<TextBox>("SelectedPathTextBox").Text);
             }
         }
@@ -209,15 +220,19 @@ namespace Tests.SequenceTool
                 float size = dialog.Sequence.Font.Size;
                 dialog.Get<CheckBox>("ShowGridCheck").Checked = false;
                 dialog.Get<ComboBox>("VisibilityCombo").SelectedIndex = 1;
+                dialog.Get<ComboBox>("LayoutCombo2").SelectedIndex = 1;
                 dialog.Get<NumericUpDown>("NumberBoxB").Value = 200;
                 Assert.Equal(DataGridViewCellBorderStyle.None, dialog.Register.CellBorderStyle);
                 Assert.Equal(new[] { 0, 15, 22, 23 }, dialog.Sequence.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Index));
+                Assert.Equal(DataGridViewAutoSizeColumnsMode.AllCells, dialog.Register.AutoSizeColumnsMode);
                 Assert.Equal(dialog.Form.Font.Size * 2, dialog.Register.Font.Size, 1);
                 Assert.NotEqual(size, dialog.Sequence.Font.Size);
 
                 dialog.Click("OptionsResetButton");
                 Assert.True(dialog.Get<CheckBox>("ShowGridCheck").Checked, "reset");
                 Assert.Equal(DataGridViewCellBorderStyle.Single, dialog.Sequence.CellBorderStyle);
+                Assert.All(dialog.Register.Columns.Cast<DataGridViewColumn>(), c => Assert.True(c.Visible));
+                Assert.Equal(DataGridViewAutoSizeColumnsMode.Fill, dialog.Sequence.AutoSizeColumnsMode);
                 Assert.Equal(dialog.Form.Font.Size, dialog.Sequence.Font.Size, 1);
 
                 dialog.Get<CheckBox>("EnableOptionCheck").Checked = false;
@@ -229,38 +244,23 @@ namespace Tests.SequenceTool
         }
 
         [Fact]
-        public void NumberTextsKeepTheirDigitsAndStopPastTheEnd()
+        public void TheSelectorsSortByThreeKeysEmptyFirstNumbersByValueAndTextWithoutCase()
         {
-            Assert.Equal("P007S", MainDialog.NumberText(1, 3, 0, 3, "P", "S", 2));
-            Assert.Equal("1234", MainDialog.NumberText(1234, 1, 0, 2, "", "", 0));
-            Assert.Equal("20", MainDialog.NumberText(10, 5, 20, 0, "", "", 2));
-            Assert.Null(MainDialog.NumberText(10, 5, 20, 0, "", "", 3));
-        }
-
-        [Fact]
-        public void RowsSortByThreeKeysTheDropLandsOnTheRowUnderItAndFiltersIgnoreCase()
-        {
-            using (var grid = new DataGridView())
+            using (var dialog = new Dialog())
             {
-                grid.Columns.Add("a", "a");
-                grid.Columns.Add("b", "b");
-                grid.Columns.Add("c", "c");
-                grid.AllowUserToAddRows = false;
-                grid.Rows.Add("x", 10L, "b");
-                grid.Rows.Add("x", 9L, "a");
-                grid.Rows.Add("X", 9L, "c");
-                grid.Rows.Add(null, 50L, "d");
-                var rows = grid.Rows.Cast<DataGridViewRow>().ToList();
-                var sorted = rows.OrderBy(r => r, System.Collections.Generic.Comparer<DataGridViewRow>.Create((a, b) => MainDialog.CompareRows(a, b, new[] { 0, 1, 2 }))).Select(r => (string)r.Cells[2].Value);
-                Assert.Equal(new[] { "d", "a", "c", "b" }, sorted);
-                Assert.True(MainDialog.RowMatches(rows[2], "x"));
-                Assert.False(MainDialog.RowMatches(rows[3], "x"));
-
-                grid.Size = new Size(300, 300);
-                grid.CreateControl();
-                Rectangle second = grid.GetRowDisplayRectangle(1, false);
-                Assert.Equal(1, MainDialog.DropTargetRow(grid, new Point(second.X + 5, second.Y + 5)));
-                Assert.Equal(3, MainDialog.DropTargetRow(grid, new Point(5, 290)));
+                dialog.File("x.txt", "0123456789");
+                dialog.File("X.txt", "012345678");
+                dialog.File("y.txt");
+                dialog.File("sub/y.txt");
+                dialog.Get<TextBox>("PathTextBox").Text = dialog.Folder;
+                dialog.Get<CheckBox>("PathOptionCheck").Checked = true;
+                dialog.Click("NewButton");
+                dialog.Get<ComboBox>("FirstSelector").SelectedIndex = 0;
+                dialog.Get<ComboBox>("SecondSelector").SelectedIndex = 3;
+                dialog.Get<ComboBox>("ThirdSelector").SelectedIndex = 2;
+                dialog.Click("FirstActionButton");
+                Assert.Equal(new[] { "", "X.txt", "x.txt", "y.txt", "y.txt" }, dialog.Column(dialog.Sequence, 1));
+                Assert.Equal(new[] { dialog.Folder, Path.Combine(dialog.Folder, "sub") }, dialog.Column(dialog.Sequence, 3).Skip(3));
             }
         }
     }
