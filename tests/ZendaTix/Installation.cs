@@ -78,6 +78,19 @@ namespace Tests.ZendaTix
             return form;
         }
 
+        /// <summary>
+        /// Installs into the stand-in installation, checked as a user would; gives the window's messages.
+        /// </summary>
+        public static string[] Install()
+        {
+            using (MainForm form = OpenWindow(Constants.EAction.Install))
+            {
+                form.Versions().Single().Checked = true;
+                form.RunAction();
+                return form.Messages();
+            }
+        }
+
         public static T Find<T>(this Control form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();
 
         public static CheckBox[] Versions(this Control form) => form.Find<FlowLayoutPanel>("versionsPanel").Controls.OfType<CheckBox>().ToArray();

@@ -121,12 +121,7 @@ namespace Tests.ZendaTix
             // Without an environment the install fails after the tools were copied: it keeps their records.
             Installation.Reset();
             Directory.Delete(Path.Combine(Installation.Data, "default"), true);
-            using (MainForm form = Installation.OpenWindow(Constants.EAction.Install))
-            {
-                form.Versions().Single().Checked = true;
-                form.RunAction();
-                Assert.DoesNotContain(form.Localization.GetText("albl_Finished"), form.Messages());
-            }
+            Assert.DoesNotContain("albl_Finished", Installation.Install());
             Assert.Contains(Tuple.Create(Tool, ""), new InstallerData().Find(TeklaData.GetInstalTeklaVersionsTest().Single()).Files);
         }
 
@@ -134,11 +129,7 @@ namespace Tests.ZendaTix
         public void RepairPutsTheRecordedFilesBack()
         {
             Installation.Reset();
-            using (MainForm form = Installation.OpenWindow(Constants.EAction.Install))
-            {
-                form.Versions().Single().Checked = true;
-                form.RunAction();
-            }
+            Installation.Install();
             File.Delete(Tool);
             using (MainForm form = Installation.OpenWindow(Constants.EAction.Repair))
             {
@@ -153,11 +144,7 @@ namespace Tests.ZendaTix
         public void UninstallRestoresTheBackupsDeletesTheFilesAndForgetsTheRecords()
         {
             Installation.Reset();
-            using (MainForm form = Installation.OpenWindow(Constants.EAction.Install))
-            {
-                form.Versions().Single().Checked = true;
-                form.RunAction();
-            }
+            Installation.Install();
             Assert.True(File.Exists(Records));
             using (MainForm form = Installation.OpenWindow(Constants.EAction.Uninstall))
             {
