@@ -311,14 +311,14 @@ namespace ZendaTix
                 installedTeklaVersion = parent.Installer.CreateNewInstalledVersion(FolderInstall);
             }
 
-            // The record is rebuilt from scratch by this run. Earlier entries are dropped.
-            installedTeklaVersion.Files.Clear();
+            // The earlier recorded run is undone first, so this run backs up the originals again.
+            Uninstall(installedTeklaVersion);
 
             if (Canceled)
                 return;
 
-            // Environment backups live under this folder too (backupData\type\name). Wiping it
-            // therefore discards every backup from a previous run of the same type.
+            // Environment backups live under this folder too (backupData\type\name). The undo
+            // above has put this installation's backups back, so wiping it loses none of them.
             if (!FolderMainBackUp.Exists)
                 FolderMainBackUp.Create();
             else

@@ -145,6 +145,8 @@ namespace Tests.ZendaTix
         {
             Installation.Reset();
             Installation.Install();
+            // A second install must keep the originals for the uninstall.
+            Installation.Install();
             Assert.True(File.Exists(Records));
             using (MainForm form = Installation.OpenWindow(Constants.EAction.Uninstall))
             {
