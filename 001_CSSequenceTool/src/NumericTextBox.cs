@@ -147,10 +147,10 @@ namespace CS_Sequence_Tool
         {
             //parse string to double using current culture 
             double value;
-            // Leading signs, exponents and currency symbols are not in these styles, so "-5" or
-            // "1e3" fail to parse and yield 0.
+            // A leading sign is allowed, so the negative text that Format writes reads back.
+            // Exponents and currency symbols are not in these styles, so "1e3" fails and yields 0.
             if (double.TryParse(text,
-                System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands,
+                System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowThousands,
                 Application.CurrentCulture.NumberFormat, out value))
             {
                 return value;
@@ -170,10 +170,10 @@ namespace CS_Sequence_Tool
         {
             //parse string to integer using current culture
             int value;
-            // Only digits and group separators are accepted here, so a pasted "12.5" or "-3" gives
-            // 0.
+            // Only a leading sign, digits and group separators are accepted here, so a pasted
+            // "12.5" gives 0.
             if (int.TryParse(text,
-                System.Globalization.NumberStyles.AllowThousands,
+                System.Globalization.NumberStyles.AllowLeadingSign | System.Globalization.NumberStyles.AllowThousands,
                 Application.CurrentCulture.NumberFormat, out value))
             {
                 return value;
@@ -190,8 +190,9 @@ namespace CS_Sequence_Tool
         /// </summary>
         protected override void OnKeyPress(KeyPressEventArgs e)
         {
-            // Setting Handled keeps the character out of the text; the base handler is not called.
+            // Setting Handled keeps the character out of the text; the base raises KeyPress.
             e.Handled = !VerifyText(this, e.KeyChar);
+            base.OnKeyPress(e);
         }
 
         /// <summary>
@@ -202,6 +203,7 @@ namespace CS_Sequence_Tool
             // Rewrites the typed text in the standard format when focus leaves, e.g. "1234.5"
             // becomes "1,234.50" with two places.
             Format();
+            base.OnLeave(e);
         }
 
         /// <summary>
@@ -220,7 +222,7 @@ namespace CS_Sequence_Tool
                     _ValueInteger = ParseInteger(Text);
                     break;
             }
-
+            base.OnTextChanged(e);
         }
 
         // Private Methods (2) 

@@ -161,6 +161,17 @@ namespace Tests.SequenceTool
                 dialog.Click("ThirdActionButton");
                 Assert.Equal(new[] { "010", "015", "020", "025" }, dialog.Column(dialog.Sequence, 0));
                 Assert.Equal("d.txt", dialog.Column(dialog.Sequence, 1)[2]);
+
+                // The number boxes still raise their events after their own checks.
+                NumericTextBox start = dialog.Get<NumericTextBox>("StartNumberBox");
+                var heard = new System.Collections.Generic.List<string>();
+                start.TextChanged += (s, e) => heard.Add("text");
+                start.KeyPress += (s, e) => heard.Add(e.KeyChar + (e.Handled ? " refused" : ""));
+                start.Leave += (s, e) => heard.Add("leave");
+                start.Text = "12";
+                typeof(NumericTextBox).GetMethod("OnKeyPress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(start, new object[] { new KeyPressEventArgs('a') });
+                typeof(NumericTextBox).GetMethod("OnLeave", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(start, new object[] { EventArgs.Empty });
+                Assert.Equal(new[] { "text", "a refused", "leave" }, heard);
             }
         }
 
