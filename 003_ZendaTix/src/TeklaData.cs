@@ -168,47 +168,50 @@ namespace ZendaTix
 
             try
             {
-                RegistryKey localKey = Tools.LocalRegistryKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall");
-                if (Environment.Is64BitOperatingSystem)
-                    parent.LogWriter.WriteLineLog("64-bit Operating System");
-                else
-                    parent.LogWriter.WriteLineLog("32-bit Operating System");
-
-                if (localKey != null)
+                using (RegistryKey localKey = Tools.LocalRegistryKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall"))
                 {
-                    foreach (string innerKeyNae in localKey.GetSubKeyNames())
+                    if (Environment.Is64BitOperatingSystem)
+                        parent.LogWriter.WriteLineLog("64-bit Operating System");
+                    else
+                        parent.LogWriter.WriteLineLog("32-bit Operating System");
+
+                    if (localKey != null)
                     {
-                        // A key that fails to open or parse is logged and skipped, and the scan
-                        // goes on with the next one.
-                        try
+                        foreach (string innerKeyNae in localKey.GetSubKeyNames())
                         {
-                            RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae);
-
-                            if (innerKey != null)
+                            // A key that fails to open or parse is logged and skipped, and the scan
+                            // goes on with the next one.
+                            try
                             {
-                                string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
-                                    innerKey.GetValue("DisplayName").ToString();
-
-                                if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
+                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae))
                                 {
-                                    // Any display name containing "Env" anywhere, in any case, is
-                                    // excluded too.
-                                    if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
+                                    if (innerKey != null)
                                     {
-                                        teklaVersions.Add(new TeklaData(innerKey, parent));
+                                        string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
+                                            innerKey.GetValue("DisplayName").ToString();
+
+                                        if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
+                                        {
+                                            // Any display name containing "Env" anywhere, in any case, is
+                                            // excluded too.
+                                            if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
+                                            {
+                                                teklaVersions.Add(new TeklaData(innerKey, parent));
+                                            }
+                                        }
                                     }
                                 }
                             }
+                            catch (Exception ex)
+                            {
+                                parent.LogWriter.WriteLineLog("EXCEPTION: " + ex.Message);
+                                parent.LogWriter.WriteLineLog("EXCEPTION ToString(): " + ex.ToString());
+                            }
                         }
-                        catch (Exception ex)
-                        {
-                            parent.LogWriter.WriteLineLog("EXCEPTION: " + ex.Message);
-                            parent.LogWriter.WriteLineLog("EXCEPTION ToString(): " + ex.ToString());
-                        }
-                    }
 
-                    // Only entries whose VersionNumber is exactly "2020" are kept.
-                    teklaVersions = teklaVersions.FindAll(version => version.VersionNumber == "2020"); 
+                        // Only entries whose VersionNumber is exactly "2020" are kept.
+                        teklaVersions = teklaVersions.FindAll(version => version.VersionNumber == "2020"); 
+                    }
                 }
             }
             catch (Exception ex)
@@ -240,30 +243,34 @@ namespace ZendaTix
 
             try
             {
-                RegistryKey localKey = Tools.LocalRegistryKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall");
-
-                if (localKey != null)
+                using (RegistryKey localKey = Tools.LocalRegistryKey.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall"))
                 {
-                    foreach (string innerKeyNae in localKey.GetSubKeyNames())
+
+                    if (localKey != null)
                     {
-                        try
+                        foreach (string innerKeyNae in localKey.GetSubKeyNames())
                         {
-                            RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae);
-                            if (innerKey != null)
+                            try
                             {
-                                string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
-                                    innerKey.GetValue("DisplayName").ToString();
+                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae))
+                                {
+                                    if (innerKey != null)
+                                    {
+                                        string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
+                                            innerKey.GetValue("DisplayName").ToString();
 
-                                if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
-                                    if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
-                                        teklaVersions.Add(new TeklaData(innerKey, null));
+                                        if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
+                                            if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
+                                                teklaVersions.Add(new TeklaData(innerKey, null));
+                                    }
+                                }
                             }
+                            catch
+                            { }
                         }
-                        catch
-                        { }
-                    }
 
-                    teklaVersions = teklaVersions.FindAll(version => version.VersionNumber == "2020"); 
+                        teklaVersions = teklaVersions.FindAll(version => version.VersionNumber == "2020"); 
+                    }
                 }
             }
             catch (Exception ex)
@@ -431,14 +438,17 @@ namespace ZendaTix
                     fileBackUp = new FileInfo(installedVersion.Files[i].Item2);
 
                 // If both exist, the backup replaces the installed file. If only the backup
-                // exists, it is deleted. If only the installed file exists, it is deleted.
+                // exists, it is put back. If only the installed file exists, it is deleted.
                 if (fileBackUp != null && fileBackUp.Exists && file.Exists)
                 {
                     Tools.ForceDeleteFile(file.FullName);
                     Tools.ForceMoveFile(fileBackUp.FullName, file.FullName);
                 }
                 else if (fileBackUp != null && fileBackUp.Exists)
-                    Tools.ForceDeleteFile(fileBackUp.FullName);
+                {
+                    file.Directory.Create();
+                    Tools.ForceMoveFile(fileBackUp.FullName, file.FullName);
+                }
                 else if (file.Exists)
                     Tools.ForceDeleteFile(file.FullName);
 
@@ -533,9 +543,11 @@ namespace ZendaTix
                 BackUpAndInstall(backUpDirectoryTemp, directory, dirInstalled, installVersion);
             }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                ex.ToString();
+                // A failure stops the install and reaches the caller; what is done so far stays
+                // recorded, so that it can be undone.
+                throw;
             }
         }
 

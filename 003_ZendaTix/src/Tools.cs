@@ -83,7 +83,7 @@ namespace ZendaTix
                         // so the file must stay at this path.
                         appUnistallKey.SetValue("UninstallString", Application.ExecutablePath + " -uninstallAppManager");
                         appUnistallKey.SetValue("ModifyPath", Application.ExecutablePath + " -repairAppManager");
-                        appUnistallKey.SetValue("Language", 12, RegistryValueKind.QWord);
+                        appUnistallKey.SetValue("Language", 12, RegistryValueKind.DWord);
                     }
                 }
                 catch (Exception ex)
@@ -169,9 +169,12 @@ namespace ZendaTix
                 try
                 {
                     // Deletion happens only when the key exists, so removing twice does nothing.
-                    if (unistallKey.OpenSubKey("{f329a189-4844-4994-9c06-f43c71c8efda}", false) != null)
+                    using (RegistryKey appUnistallKey = unistallKey.OpenSubKey("{f329a189-4844-4994-9c06-f43c71c8efda}", false))
                     {
-                        unistallKey.DeleteSubKey("{f329a189-4844-4994-9c06-f43c71c8efda}");
+                        if (appUnistallKey != null)
+                        {
+                            unistallKey.DeleteSubKey("{f329a189-4844-4994-9c06-f43c71c8efda}");
+                        }
                     }
                 }
                 catch (Exception ex)

@@ -84,11 +84,11 @@ namespace ZendaTix
         }
 
         /// <summary>
-        /// Only valid after UnZip has set ExtractTempDir.
+        /// Does nothing before UnZip has set ExtractTempDir.
         /// </summary>
         internal void RemoveTemp()
         {
-            if (this.ExtractTempDir.Exists)
+            if (this.ExtractTempDir != null && this.ExtractTempDir.Exists)
             {
                 Tools.ForceDeleteDirectory(this.ExtractTempDir);
             }

@@ -123,6 +123,12 @@ namespace Tests.ZendaTix
             Directory.Delete(Path.Combine(Installation.Data, "default"), true);
             Assert.DoesNotContain("albl_Finished", Installation.Install());
             Assert.Contains(Tuple.Create(Tool, ""), new InstallerData().Find(TeklaData.GetInstalTeklaVersionsTest().Single()).Files);
+
+            // A tool folder that cannot be made, here over a file of its name, fails the install too.
+            Installation.Reset();
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetDirectoryName(Tool)));
+            File.WriteAllText(Path.GetDirectoryName(Tool), "mine");
+            Assert.DoesNotContain("albl_Finished", Installation.Install());
         }
 
         [Fact]
