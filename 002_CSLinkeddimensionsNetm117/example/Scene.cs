@@ -69,7 +69,7 @@ namespace LinkedDimensionsExample
             HostSide.PluginAttributes["CS_Linked_dimensions_Net_m117.CSLinkeddimensionsNetm117Form"] = new System.Collections.Generic.Dictionary<string, object>
             {
                 { "inputObjects", 0 }, { "embedFilter", "EMBEDS" }, { "concreteFilter", "CONCRETE" }, { "linkDimension", 1 },
-                { "dimStandard", "standard" }, { "bottomMark", 1 }, { "markItems", "1,0,4.1.4.3" }, { "inclPartCount", 1 },
+                { "dimStandard", "standard" }, { "useDefStand", 1 }, { "bottomMark", 1 }, { "markItems", "1,0,4.1.4.3" }, { "inclPartCount", 1 },
             };
         }
 

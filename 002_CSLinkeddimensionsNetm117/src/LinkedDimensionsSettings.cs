@@ -54,7 +54,7 @@ internal class LinkedDimensionsSettings
         UseLine = (Constants.PointsFromLine)(data.UseLine == 1 ? 1 : 0);
 
         // This flag is true when UseDefaultStandard is anything other than 1, so a 0, an unset
-        // value or any other number all select true. ApplyDefaults reads this flag.
+        // value or any other number all keep the per-side standards. ApplyDefaults reads it.
         UseCustomStandard = data.UseDefaultStandard != 1;
         DimensionUpStandard = data.DimensionUpStandard;
         DimensionBottomStandard = data.DimensionBottomStandard;
@@ -465,10 +465,10 @@ internal class LinkedDimensionsSettings
             DimensionLeftStandard = "0.0.шаблон_22.";
         if (plugin.IsDefaultValue(DimensionRightStandard))
             DimensionRightStandard = "0.0.шаблон_22.";
-        // When UseCustomStandard is true, all four per-side standards are overwritten with the
+        // When UseCustomStandard is false, all four per-side standards are overwritten with the
         // common DimensionStandard, replacing any per-side values. This happens after their own
         // defaults are filled, so the overwrite always wins.
-        if (UseCustomStandard)
+        if (!UseCustomStandard)
         {
             DimensionUpStandard = DimensionStandard;
             DimensionBottomStandard = DimensionStandard;

@@ -51,7 +51,7 @@ internal static class PartPolygons
             polygons.Reverse();
             var plane = new SetPlane(m);
             for (var i = 0; i < polygons.Count; i++) plane.Add(new[] { polygons[i] });
-            if (polygons.Count > 0) UnionPolygons(plane, polygons, new Vector(1, 0, 0), new Vector(0, 1, 0));
+            if (polygons.Count > 0) polygons = new List<Polygon> { UnionPolygons(plane, polygons, new Vector(1, 0, 0), new Vector(0, 1, 0)) };
         }
         // refresh_polygon_z only overwrites items of polygon.Points, so the change reaches the
         // polygons in the list even though p is a lambda copy of the reference.
@@ -743,7 +743,9 @@ internal static class PartPolygons
                     j++;
                     continue;
                 }
-                delete.Add(polygons[j]);
+                // A polygon is kept once, and only when no kept polygon is identical to it.
+                Polygon candidate = polygons[j];
+                if (!delete.Exists(kept => is_double(kept, candidate))) delete.Add(candidate);
                 j++;
             }
         }

@@ -24,7 +24,7 @@ namespace Tests.LinkedDimensions
             typeof(CS_Linked_dimensions_Net_m117.LinkedDimensions).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(plugin, value);
 
         /// <summary>What Run sets up from the input that DefineInput gives, then DrawParts.</summary>
-        public static CS_Linked_dimensions_Net_m117.LinkedDimensions Draw(Scene scene)
+        public static CS_Linked_dimensions_Net_m117.LinkedDimensions Draw(Scene scene, bool pickedParts = true)
         {
             var plugin = Create();
             var model = new Tekla.Structures.Model.Model();
@@ -35,8 +35,8 @@ namespace Tests.LinkedDimensions
             Set(plugin, "m_ModelRebar", new List<Reinforcement> { scene.Rebar });
             Set(plugin, "m_DrawingEmbedded", new List<Part>());
             Set(plugin, "m_ModelEmbedded", new List<ModelPart> { scene.Embed });
-            Set(plugin, "m_DrawingParts", new List<Part> { scene.PanelInView, scene.BeamInView });
-            Set(plugin, "m_ModelParts", new List<ModelPart> { scene.Panel, scene.TopBeam });
+            Set(plugin, "m_DrawingParts", pickedParts ? new List<Part> { scene.PanelInView, scene.BeamInView } : new List<Part>());
+            Set(plugin, "m_ModelParts", pickedParts ? new List<ModelPart> { scene.Panel, scene.TopBeam } : new List<ModelPart>());
             Set(plugin, "m_ModelEmbeddedsPart", new List<ModelPart>());
             typeof(CS_Linked_dimensions_Net_m117.LinkedDimensions).GetMethod("DrawParts", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(plugin, null);
             return plugin;

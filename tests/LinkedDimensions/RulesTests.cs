@@ -43,12 +43,12 @@ namespace Tests.LinkedDimensions
             settings = new LinkedDimensionsSettings(plugin, data);
             Assert.True(settings.CreateBottomDimension);
             Assert.False(settings.CreateUpDimension || settings.CreateLeftDimension || settings.CreateRightDimension);
-            Assert.Equal("left", settings.DimensionLeftStandard);
+            Assert.Equal("common", settings.DimensionLeftStandard);
             Assert.False(settings.TagOmitsPartCount);
             Assert.Equal(5, settings.MinDistance);
 
             data.UseDefaultStandard = 0;
-            Assert.Equal("common", new LinkedDimensionsSettings(plugin, data).DimensionLeftStandard);
+            Assert.Equal("left", new LinkedDimensionsSettings(plugin, data).DimensionLeftStandard);
         }
 
         private static PointWithPart At(double x, double y) => new PointWithPart { point = new Point(x, y) };
@@ -75,6 +75,20 @@ namespace Tests.LinkedDimensions
             var column = new List<PointWithPart> { At(0, 0), At(0, 10), At(0, 30) };
             PartPolygons.RemoveShortSegments(ref column, 10, false);
             Assert.Equal(new[] { 0.0, 30 }, column.Select(p => p.point.Y));
+        }
+
+        [Fact]
+        public void APartsSectionsAreKeptOnceAndAsAContourMergeIntoOneOutline()
+        {
+            HostSide.Reset();
+            var plate = new Tekla.Structures.Model.ContourPlate();
+            plate.Profile.ProfileString = "PL200";
+            plate.Contour = new Tekla.Structures.Model.Contour { ContourPoints = new System.Collections.ArrayList { new Point(1000, 0, 0), new Point(2000, 0, 0), new Point(2600, 0, 400),
+                new Point(2800, 0, 800), new Point(2000, 0, 1200), new Point(1000, 0, 1200), new Point(400, 0, 800), new Point(200, 0, 400) } };
+            var model = new Tekla.Structures.Model.Model();
+            Assert.Equal(4, PartPolygons.GetLayeredPolygons(plate, model, null, false).Count);
+            var outline = PartPolygons.GetLayeredPolygons(plate, model, null, true).Single();
+            Assert.Equal("(200, -100, 0) (2800, -100, 0) (2800, 100, 0) (200, 100, 0)", string.Join(" ", outline.Points.Cast<Point>()));
         }
 
         [Fact]

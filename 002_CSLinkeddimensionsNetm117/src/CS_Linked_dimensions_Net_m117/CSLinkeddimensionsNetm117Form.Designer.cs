@@ -255,7 +255,7 @@ namespace CS_Linked_dimensions_Net_m117
             this.checkBox_useDefStand.Location = new System.Drawing.Point(12, 256);
             this.checkBox_useDefStand.Name = "checkBox_useDefStand";
             this.checkBox_useDefStand.Size = new System.Drawing.Size(300, 17);
-            this.checkBox_useDefStand.Text = "Свой стандарт для каждой стороны";
+            this.checkBox_useDefStand.Text = "Общий стандарт для всех сторон";
             this.checkBox_useDefStand.AutoSize = true;
             // 
             // structuresExtender

@@ -493,108 +493,115 @@ namespace CS_Linked_dimensions_Net_m117
             wph.SetCurrentTransformationPlane( newTransformationPlane );
 
             // The settings file must be written before any dimension is created. If writing fails,
-            // nothing is drawn.
+            // nothing is drawn, and the work plane is put back.
             if ( !CreateFile() )
+            {
+                wph.SetCurrentTransformationPlane( originalTransformationPlane );
                 return;
+            }
 
-            // This must run before any reference point is used, so that point 1 is the lower-left
-            // and point 2 the upper-right corner.
-            CorrectPoints();
+            try
+            {
+                // This must run before any reference point is used, so that point 1 is the lower-left
+                // and point 2 the upper-right corner.
+                CorrectPoints();
 
-            m_Points = PartPolygons.CreateRectanglePoints( m_View.RestrictionBox.MinPoint, m_View.RestrictionBox.MaxPoint );
+                m_Points = PartPolygons.CreateRectanglePoints( m_View.RestrictionBox.MinPoint, m_View.RestrictionBox.MaxPoint );
             
-            m_BottomPoints = new List<Constants.PointWithPart>();
-            m_LeftPoints = new List<Constants.PointWithPart>();
-            m_TopPoints = new List<Constants.PointWithPart>();
-            m_RightPoints = new List<Constants.PointWithPart>();
+                m_BottomPoints = new List<Constants.PointWithPart>();
+                m_LeftPoints = new List<Constants.PointWithPart>();
+                m_TopPoints = new List<Constants.PointWithPart>();
+                m_RightPoints = new List<Constants.PointWithPart>();
 
-            CreatePolygone();
+                CreatePolygone();
 
-            if ( m_MyData.InputObjects != Constants.InputObjectsDefinition.Parts )
-            {
-                CreatePointsEmbedded();
-                EmbedsPointsPosition();
-            }
-            
-            // This runs after the embeds are added, so the copying between opposite sides and the
-            // final sort include the rebar points.
-            CorrectReinforcementPoints();
-
-            PointList points;
-            double placePoint;
-
-            StraightDimensionSet m_TopDim = null;
-            StraightDimensionSet m_BottomDim = null;
-            StraightDimensionSet m_LeftDim = null;
-            StraightDimensionSet m_RightDim;
-
-            // The tag marks are sized to 80% of the view scale. Example: a view at scale 20 gives
-            // 16.
-            double scale = 0.8 * m_View.Attributes.Scale;
-
-            TagMarkCreator tagMarkCreator = new TagMarkCreator( m_View, m_ReferencePoint1, m_ReferencePoint2, m_MyData.MarkItems, m_MyData.MarkStandard );
-     
-            // A side needs at least two points to form a dimension.
-            if ( m_MyData.CreateBottomDimension && m_BottomPoints.Count > 1 )
-            {
-                points = GetCoorPoints( m_BottomPoints, m_ReferencePoint1, false, out placePoint );
-                // Bottom and left dimensions are measured from point 1, the lower-left corner. Top
-                // and right are measured from point 2, and their distance is negated.
-                m_BottomDim = CreateDimension( points, placePoint, new Vector( 0, -100, 0 ), m_MyData.DimensionBottomStandard );
-
-                if ( m_MyData.DimensionBottomMarkPosition != Constants.MarkPosition.NoMark )
-                    DrawCreatorTagMark( tagMarkCreator, m_BottomPoints, m_MyData.DimensionBottomMarkPosition, m_ReferencePoint1, -placePoint, scale, true );
-            }
-
-            if ( m_MyData.CreateLeftDimension && m_LeftPoints.Count > 1 )
-            {
-                points = GetCoorPoints( m_LeftPoints, m_ReferencePoint1, true, out placePoint );                        
-                m_LeftDim = CreateDimension( points, placePoint, new Vector( -100, 0, 0 ), m_MyData.DimensionLeftStandard );
-
-                if ( m_MyData.DimensionLeftMarkPosition != Constants.MarkPosition.NoMark )
-                    DrawCreatorTagMark( tagMarkCreator, m_LeftPoints, m_MyData.DimensionLeftMarkPosition, m_ReferencePoint1, -placePoint, scale, false );
-            
-                // Links are made only between sides that were actually created. The left side
-                // links to the bottom side, top links to left, and right links to top and bottom.
-                if ( m_MyData.LinkDimensions && m_BottomDim != null )
-                    new DimensionLink( m_LeftDim, m_BottomDim ).Insert();
-            }
-
-            if ( m_MyData.CreateUpDimension && m_TopPoints.Count > 1 )
-            {
-                points = GetCoorPoints( m_TopPoints, m_ReferencePoint2, false, out placePoint );
-                m_TopDim = CreateDimension( points, placePoint * (-1), new Vector( 0, 100, 0 ), m_MyData.DimensionUpStandard );
-
-                if ( m_MyData.DimensionUpMarkPosition != Constants.MarkPosition.NoMark )
-                    DrawCreatorTagMark( tagMarkCreator, m_TopPoints, m_MyData.DimensionUpMarkPosition, m_ReferencePoint2, -placePoint, scale, true );
-
-                if ( m_MyData.LinkDimensions && m_LeftDim != null )
-                    new DimensionLink( m_LeftDim, m_TopDim ).Insert();
-            }
-
-            if ( m_MyData.CreateRightDimension && m_RightPoints.Count > 1 )
-            {
-                points = GetCoorPoints( m_RightPoints, m_ReferencePoint2, true, out placePoint );
-                m_RightDim = CreateDimension( points, placePoint * (-1), new Vector( 100, 0, 0 ), m_MyData.DimensionRightStandard );
-
-                if ( m_MyData.DimensionRightMarkPosition != Constants.MarkPosition.NoMark )
-                    DrawCreatorTagMark( tagMarkCreator, m_RightPoints, m_MyData.DimensionRightMarkPosition, m_ReferencePoint2, -placePoint, scale, false );
-
-                if ( m_MyData.LinkDimensions == true )
+                if ( m_MyData.InputObjects != Constants.InputObjectsDefinition.Parts )
                 {
-                    if ( m_TopDim != null )
-                        new DimensionLink( m_RightDim, m_TopDim ).Insert();
+                    CreatePointsEmbedded();
+                    EmbedsPointsPosition();
+                }
+            
+                // This runs after the embeds are added, so the copying between opposite sides and the
+                // final sort include the rebar points.
+                CorrectReinforcementPoints();
 
-                    if ( m_BottomDim != null )
-                        new DimensionLink( m_RightDim, m_BottomDim ).Insert();
+                PointList points;
+                double placePoint;
+
+                StraightDimensionSet m_TopDim = null;
+                StraightDimensionSet m_BottomDim = null;
+                StraightDimensionSet m_LeftDim = null;
+                StraightDimensionSet m_RightDim;
+
+                // The tag marks are sized to 80% of the view scale. Example: a view at scale 20 gives
+                // 16.
+                double scale = 0.8 * m_View.Attributes.Scale;
+
+                TagMarkCreator tagMarkCreator = new TagMarkCreator( m_View, m_ReferencePoint1, m_ReferencePoint2, m_MyData.MarkItems, m_MyData.MarkStandard );
+     
+                // A side needs at least two points to form a dimension.
+                if ( m_MyData.CreateBottomDimension && m_BottomPoints.Count > 1 )
+                {
+                    points = GetCoorPoints( m_BottomPoints, m_ReferencePoint1, false, out placePoint );
+                    // Bottom and left dimensions are measured from point 1, the lower-left corner. Top
+                    // and right are measured from point 2, and their distance is negated.
+                    m_BottomDim = CreateDimension( points, placePoint, new Vector( 0, -100, 0 ), m_MyData.DimensionBottomStandard );
+
+                    if ( m_MyData.DimensionBottomMarkPosition != Constants.MarkPosition.NoMark )
+                        DrawCreatorTagMark( tagMarkCreator, m_BottomPoints, m_MyData.DimensionBottomMarkPosition, m_ReferencePoint1, -placePoint, scale, true );
+                }
+
+                if ( m_MyData.CreateLeftDimension && m_LeftPoints.Count > 1 )
+                {
+                    points = GetCoorPoints( m_LeftPoints, m_ReferencePoint1, true, out placePoint );                        
+                    m_LeftDim = CreateDimension( points, placePoint, new Vector( -100, 0, 0 ), m_MyData.DimensionLeftStandard );
+
+                    if ( m_MyData.DimensionLeftMarkPosition != Constants.MarkPosition.NoMark )
+                        DrawCreatorTagMark( tagMarkCreator, m_LeftPoints, m_MyData.DimensionLeftMarkPosition, m_ReferencePoint1, -placePoint, scale, false );
+            
+                    // Links are made only between sides that were actually created. The left side
+                    // links to the bottom side, top links to left, and right links to top and bottom.
+                    if ( m_MyData.LinkDimensions && m_BottomDim != null )
+                        new DimensionLink( m_LeftDim, m_BottomDim ).Insert();
+                }
+
+                if ( m_MyData.CreateUpDimension && m_TopPoints.Count > 1 )
+                {
+                    points = GetCoorPoints( m_TopPoints, m_ReferencePoint2, false, out placePoint );
+                    m_TopDim = CreateDimension( points, placePoint * (-1), new Vector( 0, 100, 0 ), m_MyData.DimensionUpStandard );
+
+                    if ( m_MyData.DimensionUpMarkPosition != Constants.MarkPosition.NoMark )
+                        DrawCreatorTagMark( tagMarkCreator, m_TopPoints, m_MyData.DimensionUpMarkPosition, m_ReferencePoint2, -placePoint, scale, true );
+
+                    if ( m_MyData.LinkDimensions && m_LeftDim != null )
+                        new DimensionLink( m_LeftDim, m_TopDim ).Insert();
+                }
+
+                if ( m_MyData.CreateRightDimension && m_RightPoints.Count > 1 )
+                {
+                    points = GetCoorPoints( m_RightPoints, m_ReferencePoint2, true, out placePoint );
+                    m_RightDim = CreateDimension( points, placePoint * (-1), new Vector( 100, 0, 0 ), m_MyData.DimensionRightStandard );
+
+                    if ( m_MyData.DimensionRightMarkPosition != Constants.MarkPosition.NoMark )
+                        DrawCreatorTagMark( tagMarkCreator, m_RightPoints, m_MyData.DimensionRightMarkPosition, m_ReferencePoint2, -placePoint, scale, false );
+
+                    if ( m_MyData.LinkDimensions == true )
+                    {
+                        if ( m_TopDim != null )
+                            new DimensionLink( m_RightDim, m_TopDim ).Insert();
+
+                        if ( m_BottomDim != null )
+                            new DimensionLink( m_RightDim, m_BottomDim ).Insert();
+                    }
                 }
             }
-            
-            // The settings file is restored or removed only after all dimensions that loaded their
-            // attributes from it have been created.
-            DeleteFile();
-
-            wph.SetCurrentTransformationPlane( originalTransformationPlane );
+            finally
+            {
+                // The settings file is restored or removed, and the work plane put back, once all
+                // dimensions that loaded their attributes from it were created, or the work failed.
+                DeleteFile();
+                wph.SetCurrentTransformationPlane( originalTransformationPlane );
+            }
         }
 
         /// <summary>
@@ -749,9 +756,9 @@ namespace CS_Linked_dimensions_Net_m117
             } // for
 
             // In embeds mode, the outlines are merged by union. An outline that overlaps no merged
-            // group starts a new group, so separate groups stay separate. This branch needs at
-            // least one polygon.
-            if ( ifParts )
+            // group starts a new group, so separate groups stay separate. With no polygon there is
+            // nothing to merge.
+            if ( ifParts && polylist.Count > 0 )
             {
                 PolygonOperation polyOperation = new PolygonOperation();
                 Polygon poly1 = polylist[0];
