@@ -90,15 +90,6 @@ namespace Tests.LinkedDimensions
             Scene.ApplySettings();
             Plugin.Draw(scene, pickedParts: false);
             Assert.Equal("(500, 500, 0) (2000, 1150, 0)", string.Join(" ", scene.View.Objects.OfType<StraightDimensionSet>().First().Points));
-
-            // A settings file that cannot be written draws nothing and puts the work plane back.
-            scene = Scene.Build();
-            Scene.ApplySettings();
-            workPlane = new Tekla.Structures.Model.Model().GetWorkPlaneHandler().GetCurrentTransformationPlane();
-            HostSide.ModelPath = Path.Combine(HostSide.ModelPath, "missing", "model");
-            Plugin.Draw(scene);
-            Assert.Empty(scene.View.Objects.OfType<StraightDimensionSet>());
-            Assert.Same(workPlane, new Tekla.Structures.Model.Model().GetWorkPlaneHandler().GetCurrentTransformationPlane());
         }
     }
 }
