@@ -73,15 +73,13 @@ namespace ZendaTix
                 // The embedded zip library is written next to the copy so the relaunched process
                 // can load it. Single throws if no resource name, or more than one, ends with this
                 // name.
-                const string TO_DELETE_ZIPDLL = "DotNetZip.dll";
-                using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Assembly.GetExecutingAssembly().GetManifestResourceNames().Single(str => str.EndsWith(TO_DELETE_ZIPDLL))))
+                const string ZIP_DLL = "DotNetZip.dll";
+                using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Assembly.GetExecutingAssembly().GetManifestResourceNames().Single(str => str.EndsWith(ZIP_DLL))))
                 {
-                    BinaryReader reader = new BinaryReader(stream);
-                    BinaryWriter writer = new BinaryWriter(new System.IO.FileStream(Path.Combine(Constants.InstallerFolder, TO_DELETE_ZIPDLL), FileMode.Create));
+                    BinaryWriter writer = new BinaryWriter(new System.IO.FileStream(Path.Combine(Constants.InstallerFolder, ZIP_DLL), FileMode.Create));
                     var buffer = new byte[stream.Length];
                     stream.Read(buffer, 0, buffer.Length);
                     writer.Write(buffer);
-                    reader.Close();
                     writer.Close();
                 }
 
@@ -107,31 +105,31 @@ namespace ZendaTix
             }
 
             // The UI language is fixed to plk.
-            Constants.ELanguage m_SelectedLanguage = Constants.ELanguage.plk;
+            Constants.ELanguage language = Constants.ELanguage.plk;
             CSLocalization loc;
 
             using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Assembly.GetExecutingAssembly().GetManifestResourceNames().Single(str => str.EndsWith("ZendaTix.ail"))))
             {
-                loc = new CSLocalization(m_SelectedLanguage, stream);
+                loc = new CSLocalization(language, stream);
             }
 
             var installerData = new InstallerData();
-            LogWriter _logWriter = new LogWriter(Path.Combine(Constants.InstallerFolder, string.Format("ZendaTix.log")), loc, writeLogfile: true, logInTemp: false);
-            _logWriter.OpenLog();
+            LogWriter logWriter = new LogWriter(Path.Combine(Constants.InstallerFolder, "ZendaTix.log"), loc, writeLogfile: true, logInTemp: false);
+            logWriter.OpenLog();
 
-            var _args = new CommandLineArgsParser(Environment.GetCommandLineArgs());
+            var args = new CommandLineArgsParser(Environment.GetCommandLineArgs());
 
-            bool m_SilentInstall = _args.Contains("-s");
+            bool silentInstall = args.Contains("-s");
             Constants.EAction action = Constants.EAction.Install;
             // If both are given, uninstall wins over repair. With neither, the action is Install.
-            if (_args.Contains("-uninstallAppManager") || _args.Contains("-u"))
+            if (args.Contains("-uninstallAppManager") || args.Contains("-u"))
                 action = Constants.EAction.Uninstall;
-            else if (_args.Contains("-repairAppManager"))
+            else if (args.Contains("-repairAppManager"))
                 action = Constants.EAction.Repair;
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new MainForm(action, installerData, loc, _logWriter, m_SilentInstall));
+            Application.Run(new MainForm(action, installerData, loc, logWriter, silentInstall));
 
             return 0;
         }

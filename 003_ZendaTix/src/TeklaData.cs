@@ -177,24 +177,24 @@ namespace ZendaTix
 
                     if (localKey != null)
                     {
-                        foreach (string innerKeyNae in localKey.GetSubKeyNames())
+                        foreach (string innerKeyName in localKey.GetSubKeyNames())
                         {
                             // A key that fails to open or parse is logged and skipped, and the scan
                             // goes on with the next one.
                             try
                             {
-                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae))
+                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyName))
                                 {
                                     if (innerKey != null)
                                     {
-                                        string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
+                                        string displayName = innerKey.GetValue("DisplayName") == null ? string.Empty :
                                             innerKey.GetValue("DisplayName").ToString();
 
-                                        if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
+                                        if (pattern.IsMatch(displayName) || partner.IsMatch(displayName) || learning.IsMatch(displayName))
                                         {
                                             // Any display name containing "Env" anywhere, in any case, is
                                             // excluded too.
-                                            if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
+                                            if (!rentalin.IsMatch(displayName) && !env.IsMatch(displayName))
                                             {
                                                 teklaVersions.Add(new TeklaData(innerKey, parent));
                                             }
@@ -248,19 +248,19 @@ namespace ZendaTix
 
                     if (localKey != null)
                     {
-                        foreach (string innerKeyNae in localKey.GetSubKeyNames())
+                        foreach (string innerKeyName in localKey.GetSubKeyNames())
                         {
                             try
                             {
-                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyNae))
+                                using (RegistryKey innerKey = localKey.OpenSubKey(innerKeyName))
                                 {
                                     if (innerKey != null)
                                     {
-                                        string m_DisplayRegistryKey = innerKey.GetValue("DisplayName") == null ? string.Empty :
+                                        string displayName = innerKey.GetValue("DisplayName") == null ? string.Empty :
                                             innerKey.GetValue("DisplayName").ToString();
 
-                                        if (pattern.IsMatch(m_DisplayRegistryKey) || partner.IsMatch(m_DisplayRegistryKey) || learning.IsMatch(m_DisplayRegistryKey))
-                                            if (!rentalin.IsMatch(m_DisplayRegistryKey) && !env.IsMatch(m_DisplayRegistryKey))
+                                        if (pattern.IsMatch(displayName) || partner.IsMatch(displayName) || learning.IsMatch(displayName))
+                                            if (!rentalin.IsMatch(displayName) && !env.IsMatch(displayName))
                                                 teklaVersions.Add(new TeklaData(innerKey, null));
                                     }
                                 }
@@ -358,14 +358,14 @@ namespace ZendaTix
 
                 // Enviroments.First() throws when no environment was found, so Install needs at
                 // least one. For C:\TS\2020\Environments\default, this gives C:\TS\2020.
-                DirectoryInfo FolderInstall2 = new DirectoryInfo(Directory.GetParent(Enviroments.First().FolderInstall.Parent.FullName).ToString());
+                DirectoryInfo dataFolder = new DirectoryInfo(Directory.GetParent(Enviroments.First().FolderInstall.Parent.FullName).ToString());
                 // An existing folder is matched case-insensitively so its casing is kept.
                 // Otherwise a new path is built.
-                DirectoryInfo installedDir = FolderInstall2.GetDirectories().ToList().Find(item => item.Name.ToLower() ==  directory.Name.ToLower());
+                DirectoryInfo installedDir = dataFolder.GetDirectories().ToList().Find(item => item.Name.ToLower() ==  directory.Name.ToLower());
                     
                 if (installedDir == null)
                 {
-                    installedDir = new DirectoryInfo(Path.Combine(FolderInstall2.ToString(), directory.Name));
+                    installedDir = new DirectoryInfo(Path.Combine(dataFolder.ToString(), directory.Name));
                 }
 
                 EnvironmentData envData = new EnvironmentData(installedDir, TeklaType);
@@ -386,12 +386,12 @@ namespace ZendaTix
                     if (Canceled)
                         return;
 
-                    DirectoryInfo FolderInstall3 = new DirectoryInfo(Directory.GetParent(Enviroments.First().FolderInstall.Parent.FullName).ToString());
-                    DirectoryInfo installedDir = FolderInstall3.GetDirectories().ToList().Find(item => item.Name.ToLower() == directory.Name.ToLower());
+                    DirectoryInfo dataFolder = new DirectoryInfo(Directory.GetParent(Enviroments.First().FolderInstall.Parent.FullName).ToString());
+                    DirectoryInfo installedDir = dataFolder.GetDirectories().ToList().Find(item => item.Name.ToLower() == directory.Name.ToLower());
 
                     if (installedDir == null)
                     {
-                        installedDir = new DirectoryInfo(Path.Combine(FolderInstall3.ToString(), directory.Name));
+                        installedDir = new DirectoryInfo(Path.Combine(dataFolder.ToString(), directory.Name));
                     }
 
                     EnvironmentData envData = new EnvironmentData(installedDir, TeklaType);
