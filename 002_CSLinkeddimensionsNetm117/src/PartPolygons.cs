@@ -209,14 +209,14 @@ internal static class PartPolygons
     /// <param name="polygon">Полигон для обработки</param>
     /// <param name="aabb">Габарит</param>
     /// <param name="conturPoint">Точки контура</param>
-    /// <param name="rightPoint">Точки пересечения горизонтальных ребер с контуром</param>
-    /// <param name="leftPoint">Точки пересечения вертикальных ребер с контуром</param>
+    /// <param name="horizontalHits">Точки пересечения горизонтальных ребер с контуром</param>
+    /// <param name="verticalHits">Точки пересечения вертикальных ребер с контуром</param>
     /// <returns>Список точек полигона, лежащих внутри габарита</returns>
-    public static List<Point> ClipPolygonToBox(Polygon polygon, AABB aabb, List<Point> conturPoint, out List<Point> rightPoint, out List<Point> leftPoint)
+    public static List<Point> ClipPolygonToBox(Polygon polygon, AABB aabb, List<Point> conturPoint, out List<Point> horizontalHits, out List<Point> verticalHits)
     {
         List<Point> pointsPolygon = new List<Point>();
-        rightPoint = new List<Point>();
-        leftPoint = new List<Point>();
+        horizontalHits = new List<Point>();
+        verticalHits = new List<Point>();
         for (int i = 0; i < polygon.Points.Count; i++)
         {
             // Vertices inside the box are kept as they are. For an outside vertex, the edge to the
@@ -239,10 +239,10 @@ internal static class PartPolygons
             var points = IntersectSegmentWithPolygon(intersect, conturPoint);
             if (points.Count > 0)
             {
-                // Hits from edges with |dx| >= |dy| go to rightPoint, all others to leftPoint,
-                // whatever side of the box they lie on.
-                if (isHorizontalLine(intersect)) rightPoint.AddRange(points);
-                else leftPoint.AddRange(points);
+                // Hits from edges with |dx| >= |dy| go to horizontalHits, all others to
+                // verticalHits, whatever side of the box they lie on.
+                if (isHorizontalLine(intersect)) horizontalHits.AddRange(points);
+                else verticalHits.AddRange(points);
             }
             else
             {
@@ -251,8 +251,8 @@ internal static class PartPolygons
                 points = IntersectSegmentWithPolygon(intersect, conturPoint);
                 if (points.Count > 0)
                 {
-                    if (isHorizontalLine(intersect)) rightPoint.AddRange(points);
-                    else leftPoint.AddRange(points);
+                    if (isHorizontalLine(intersect)) horizontalHits.AddRange(points);
+                    else verticalHits.AddRange(points);
                 }
             }
         }
@@ -267,15 +267,15 @@ internal static class PartPolygons
     /// <param name="pointsPolygon">Точки полигона</param>
     /// <param name="allPoints">Учитывать все точки полигона, а не только лежащие на границах габарита</param>
     /// <param name="refPoint">Точка отсчета</param>
-    /// <param name="rightPoint">Точки пересечения горизонтальных ребер с контуром</param>
-    /// <param name="leftPoint">Точки пересечения вертикальных ребер с контуром</param>
+    /// <param name="horizontalHits">Точки пересечения горизонтальных ребер с контуром</param>
+    /// <param name="verticalHits">Точки пересечения вертикальных ребер с контуром</param>
     /// <param name="faces">Грани деталей</param>
     /// <param name="parts">Детали, соответствующие граням</param>
     /// <param name="bottomList">Точки не выше точки отсчета</param>
     /// <param name="leftList">Точки не правее точки отсчета</param>
     /// <param name="topList">Точки выше точки отсчета</param>
     /// <param name="rightList">Точки правее точки отсчета</param>
-    public static void CollectBoundaryPoints(List<Point> pointsPolygon, bool allPoints, Point refPoint, List<Point> rightPoint, List<Point> leftPoint,
+    public static void CollectBoundaryPoints(List<Point> pointsPolygon, bool allPoints, Point refPoint, List<Point> horizontalHits, List<Point> verticalHits,
                                              List<List<Point>> faces, List<Part> parts,
                                              ref List<PointWithPart> bottomList, ref List<PointWithPart> leftList,
                                              ref List<PointWithPart> topList, ref List<PointWithPart> rightList)
@@ -287,7 +287,7 @@ internal static class PartPolygons
         Bounds3D bounds;
         // When all three lists are empty there are no bounds, and the output lists are left
         // untouched.
-        if (!get_bounds(pointsPolygon, rightPoint, leftPoint, out bounds)) return;
+        if (!get_bounds(pointsPolygon, horizontalHits, verticalHits, out bounds)) return;
         // The centre of the combined bounds splits the box into halves for the first
         // classification; refPoint is used only later.
         var center = Geo.GetCenterPoint2D(new Point(bounds.MinX, bounds.MinY), new Point(bounds.MaxX, bounds.MaxY));
@@ -310,15 +310,15 @@ internal static class PartPolygons
         }
         // Hits of mainly horizontal edges count only when they lie on MinX or MaxX; hits of the
         // other edges count only on MinY or MaxY. Everything else is dropped.
-        for (var i = 0; i < rightPoint.Count; i++)
+        for (var i = 0; i < horizontalHits.Count; i++)
         {
-            if (Compare.EQ(rightPoint[i].X, bounds.MinX)) leftPoints.Add(rightPoint[i]);
-            else if (Compare.EQ(rightPoint[i].X, bounds.MaxX)) rightPoints.Add(rightPoint[i]);
+            if (Compare.EQ(horizontalHits[i].X, bounds.MinX)) leftPoints.Add(horizontalHits[i]);
+            else if (Compare.EQ(horizontalHits[i].X, bounds.MaxX)) rightPoints.Add(horizontalHits[i]);
         }
-        for (var i = 0; i < leftPoint.Count; i++)
+        for (var i = 0; i < verticalHits.Count; i++)
         {
-            if (Compare.EQ(leftPoint[i].Y, bounds.MinY)) bottomPoints.Add(leftPoint[i]);
-            else if (Compare.EQ(leftPoint[i].Y, bounds.MaxY)) topPoints.Add(leftPoint[i]);
+            if (Compare.EQ(verticalHits[i].Y, bounds.MinY)) bottomPoints.Add(verticalHits[i]);
+            else if (Compare.EQ(verticalHits[i].Y, bounds.MaxY)) topPoints.Add(verticalHits[i]);
         }
         if (!allPoints)
         {
@@ -675,14 +675,14 @@ internal static class PartPolygons
         var angle = 0.0;
         // GetAngleBetween gives radians in 0..π, converted here to degrees. The X of the
         // normalised cross product decides whether the angle is mirrored to 360 - a.
-        var sda = vectorPoint1.GetAngleBetween(vectorPoint2) * 180 / Math.PI;
+        var degrees = vectorPoint1.GetAngleBetween(vectorPoint2) * 180 / Math.PI;
         if (Compare.GT(vectorPoint1.GetNormal().Cross(vectorPoint2.GetNormal()).GetNormal().X, 0))
         {
-            angle = 360 - sda;
+            angle = 360 - degrees;
         }
         else
         {
-            angle = sda;
+            angle = degrees;
         }
         return angle;
     }
@@ -696,11 +696,11 @@ internal static class PartPolygons
     /// <returns>Угол в градусах</returns>
     private static double get_angles_three_point(Point vectorPoint1, Point centerPoint, Point vectorPoint2)
     {
-        var distMtoB_X = new Vector(vectorPoint1 - centerPoint);
-        var distMtoB_Y = new Vector(vectorPoint2 - centerPoint);
-        distMtoB_X.Normalize();
-        distMtoB_Y.Normalize();
-        return GetAngleBetween(distMtoB_X, distMtoB_Y);
+        var vector1 = new Vector(vectorPoint1 - centerPoint);
+        var vector2 = new Vector(vectorPoint2 - centerPoint);
+        vector1.Normalize();
+        vector2.Normalize();
+        return GetAngleBetween(vector1, vector2);
     }
     #endregion
 
@@ -732,8 +732,8 @@ internal static class PartPolygons
     {
         // An empty list is left as it is, because polygons[0] is read below.
         if (polygons.Count == 0) return;
-        List<Polygon> delete = new List<Polygon>();
-        delete.Add(polygons[0]);
+        List<Polygon> unique = new List<Polygon>();
+        unique.Add(polygons[0]);
         for (int i = 0; i < polygons.Count - 1; i++)
         {
             int j = i + 1;
@@ -745,11 +745,11 @@ internal static class PartPolygons
                 }
                 // A polygon is kept once, and only when no kept polygon is identical to it.
                 Polygon candidate = polygons[j];
-                if (!delete.Exists(kept => is_double(kept, candidate))) delete.Add(candidate);
+                if (!unique.Exists(kept => is_double(kept, candidate))) unique.Add(candidate);
                 j++;
             }
         }
-        polygons = delete;
+        polygons = unique;
     }
 
     /// <summary>
@@ -1001,7 +1001,7 @@ internal static class PartPolygons
             }
             // A point within 0.25 of the previous input point is dropped. The test compares
             // against the previous input point, not the last kept one.
-            if (Compare.GT(Tekla.Structures.Geometry3d.Distance.PointToPoint(polygon.Points[i] as Point, polygon.Points[i - 1] as Point), 0.25))
+            if (Compare.GT(Tekla.Structures.Geometry3d.Distance.PointToPoint(polygon.Points[i] as Point, polygon.Points[i - 1] as Point), PointTolerance))
             {
                 rezultPolygon.Points.Add(polygon.Points[i]);
             }
@@ -1014,14 +1014,14 @@ internal static class PartPolygons
         var angle = get_angles_three_point(polygon.Points[polygon.Points.Count - 1] as Point, polygon.Points[0] as Point, polygon.Points[1] as Point);
         // A vertex is dropped when its angle is within 1.5 degrees of 180 (straight run) or of 0
         // (fold back). The first and last vertices are tested with wrap-around neighbours.
-        if (!IsWithinTolerance(angle, 180, 1.5) && !IsWithinTolerance(angle, 0, 1.5)) rezultPolygon.Points.Add(polygon.Points[0] as Point);
+        if (!IsWithinTolerance(angle, 180, LineAngleTolerance) && !IsWithinTolerance(angle, 0, LineAngleTolerance)) rezultPolygon.Points.Add(polygon.Points[0] as Point);
         for (int i = 2; i < polygon.Points.Count; i++)
         {
             angle = get_angles_three_point(polygon.Points[i - 2] as Point, polygon.Points[i - 1] as Point, polygon.Points[i] as Point);
-            if (!IsWithinTolerance(angle, 180, 1.5) && !IsWithinTolerance(angle, 0, 1.5)) rezultPolygon.Points.Add(polygon.Points[i - 1] as Point);
+            if (!IsWithinTolerance(angle, 180, LineAngleTolerance) && !IsWithinTolerance(angle, 0, LineAngleTolerance)) rezultPolygon.Points.Add(polygon.Points[i - 1] as Point);
         }
         angle = get_angles_three_point(polygon.Points[polygon.Points.Count - 2] as Point, polygon.Points[polygon.Points.Count-1] as Point, polygon.Points[0] as Point);
-        if (!IsWithinTolerance(angle, 180, 1.5) && !IsWithinTolerance(angle, 0, 1.5)) rezultPolygon.Points.Add(polygon.Points[polygon.Points.Count-1] as Point);
+        if (!IsWithinTolerance(angle, 180, LineAngleTolerance) && !IsWithinTolerance(angle, 0, LineAngleTolerance)) rezultPolygon.Points.Add(polygon.Points[polygon.Points.Count-1] as Point);
         polygon = rezultPolygon;
     }
 

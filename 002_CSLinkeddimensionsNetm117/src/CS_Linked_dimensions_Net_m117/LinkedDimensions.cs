@@ -32,8 +32,8 @@ namespace CS_Linked_dimensions_Net_m117
         /// The existing settings file is copied to this backup name before the plugin overwrites
         /// it, so that it can be restored after the dimensions are drawn.
         /// </summary>
-        private const string cYourBackupFileName     = "standard.sbl_csm111backup";
-        private const string cYourSavingsFileName    = "standard.sbl";
+        private const string cBackupFileName   = "standard.sbl_csm111backup";
+        private const string cSettingsFileName = "standard.sbl";
         #endregion ...
 
         #region GLOBAL VARIABLES
@@ -386,16 +386,14 @@ namespace CS_Linked_dimensions_Net_m117
             if ( p1.Count <= 0 )
                 return p2;
 
-            List<double> s2 = new List<double>();
-            p1.ForEach( delegate( Constants.PointWithPart p ) { s2.Add( p.point.X ); } );
+            List<double> usedX = new List<double>();
+            p1.ForEach( delegate( Constants.PointWithPart p ) { usedX.Add( p.point.X ); } );
 
             List<Constants.PointWithPart> result = new List<Constants.PointWithPart>();
 
-            int i1 = p2.Count;
-
-            for ( int i = 0; i1 > i; i++ )
+            for ( int i = 0; i < p2.Count; i++ )
             {
-                if ( s2.Contains( p2[i].point.X ) )
+                if ( usedX.Contains( p2[i].point.X ) )
                     continue;
 
                 result.Add( p2[i] );
@@ -413,16 +411,14 @@ namespace CS_Linked_dimensions_Net_m117
             if ( p1.Count <= 0 )
                 return p2;
 
-            List<double> s2 = new List<double>();
-            p1.ForEach( delegate( Constants.PointWithPart p ) { s2.Add( p.point.Y ); } );
+            List<double> usedY = new List<double>();
+            p1.ForEach( delegate( Constants.PointWithPart p ) { usedY.Add( p.point.Y ); } );
             
             List<Constants.PointWithPart> result = new List<Constants.PointWithPart>();
 
-            int i1 = p2.Count;
-
-            for ( int i = 0; i1 > i; i++ )
+            for ( int i = 0; i < p2.Count; i++ )
             {
-                if ( s2.Contains( p2[i].point.Y ) )
+                if ( usedY.Contains( p2[i].point.Y ) )
                     continue;
 
                 result.Add( p2[i] );
@@ -687,9 +683,7 @@ namespace CS_Linked_dimensions_Net_m117
         {
             Identifier id = rebar.ModelIdentifier;
 
-            Reinforcement result = id.ID == 0 ? null : m_model.SelectModelObject( id ) as Reinforcement;
-
-            return result;
+            return id.ID == 0 ? null : m_model.SelectModelObject( id ) as Reinforcement;
         } 
 
         /// <summary>
@@ -700,9 +694,7 @@ namespace CS_Linked_dimensions_Net_m117
         {
             Identifier id = part.ModelIdentifier;
             
-            Part result = id.ID == 0 ? null : m_model.SelectModelObject( id ) as Part;
-            
-            return result;
+            return id.ID == 0 ? null : m_model.SelectModelObject( id ) as Part;
         } 
 
         /// <summary>
@@ -712,14 +704,14 @@ namespace CS_Linked_dimensions_Net_m117
         private void CreatePolygone()
         {
             List<Polygon> polylist = new List<Polygon>();        
-            bool result = !( m_View.ViewType == Tekla.Structures.Drawing.View.ViewTypes.DetailView );
+            bool useLayers = !( m_View.ViewType == Tekla.Structures.Drawing.View.ViewTypes.DetailView );
 
             if ( m_View.ViewType == Tekla.Structures.Drawing.View.ViewTypes.SectionView )
-                result = false;
+                useLayers = false;
 
-            bool ifParts = ( m_MyData.InputObjects == Constants.InputObjectsDefinition.Embeds );
+            bool embedsOnly = ( m_MyData.InputObjects == Constants.InputObjectsDefinition.Embeds );
             
-            List<List<Point>> point = new List<List<Point>>();
+            List<List<Point>> partPoints = new List<List<Point>>();
 
             for ( var idx = 0; idx < m_ModelParts.Count; ++idx )
             {
@@ -730,9 +722,9 @@ namespace CS_Linked_dimensions_Net_m117
                 if ( part != null )
                 {
                     part.Select();
-                    if ( result )
+                    if ( useLayers )
                     {                        
-                        List<Polygon> polyPlateList = PartPolygons.GetLayeredPolygons( part, m_model, m_View, ifParts );
+                        List<Polygon> polyPlateList = PartPolygons.GetLayeredPolygons( part, m_model, m_View, embedsOnly );
                         polylist.AddRange( polyPlateList );
 
                         polyPlateList.ForEach( delegate( Polygon poly ) { poly.Points.ForEach( delegate( object pp ) { lpoint.Add( pp as Point ); } ); } );
@@ -751,14 +743,14 @@ namespace CS_Linked_dimensions_Net_m117
 
                     // One point list is added per non-null part, in part order. This list is
                     // passed with m_ModelParts to CollectBoundaryPoints.
-                    point.Add( lpoint );
+                    partPoints.Add( lpoint );
                 } // if (part != null)
             } // for
 
             // In embeds mode, the outlines are merged by union. An outline that overlaps no merged
             // group starts a new group, so separate groups stay separate. With no polygon there is
             // nothing to merge.
-            if ( ifParts && polylist.Count > 0 )
+            if ( embedsOnly && polylist.Count > 0 )
             {
                 PolygonOperation polyOperation = new PolygonOperation();
                 Polygon poly1 = polylist[0];
@@ -802,19 +794,19 @@ namespace CS_Linked_dimensions_Net_m117
 
                 polylist.Clear();
                 polylist.AddRange( listResultPoly );
-            } // if (ifParts)
+            } // if (embedsOnly)
 
             Point viewCenter = cs_net_lib.Geo.GetCenterPoint2D( m_ReferencePoint1, m_ReferencePoint2 );
 
             for ( var idx = 0; idx < polylist.Count; ++idx )
             {
-                List<Point> localPoints;
-                List<Point> restPoints;
+                List<Point> horizontalHits;
+                List<Point> verticalHits;
 
                 // Each polygon is clipped to the view restriction box, and its boundary points are
                 // sorted onto a side relative to the centre of the picked rectangle.
-                PartPolygons.CollectBoundaryPoints( PartPolygons.ClipPolygonToBox( polylist[idx], m_View.RestrictionBox, m_Points, out localPoints, out restPoints ), !ifParts, viewCenter,
-                    localPoints, restPoints, point, m_ModelParts, ref m_BottomPoints, ref m_LeftPoints, ref m_TopPoints, ref m_RightPoints );
+                PartPolygons.CollectBoundaryPoints( PartPolygons.ClipPolygonToBox( polylist[idx], m_View.RestrictionBox, m_Points, out horizontalHits, out verticalHits ), !embedsOnly, viewCenter,
+                    horizontalHits, verticalHits, partPoints, m_ModelParts, ref m_BottomPoints, ref m_LeftPoints, ref m_TopPoints, ref m_RightPoints );
             }
 
             // The short-segment removal below runs only in EmbedsAndParts mode. The other modes
@@ -886,87 +878,82 @@ namespace CS_Linked_dimensions_Net_m117
         }
 
         /// <summary>
-        /// Clips the segment p1-p2 to the restriction rectangle. change1 and c2 mark which ends are
-        /// inside after clipping. It then adds the points chosen by the embed position setting. A
-        /// segment entirely outside adds nothing.
+        /// Clips the segment p1-p2 to the restriction rectangle. point1InRestBox and point2InRestBox
+        /// then mark which ends are inside after clipping. It then adds the points chosen by the
+        /// embed position setting. A segment entirely outside adds nothing.
         /// </summary>
         private void CheckPointStandardParts( Point p1, Point p2, Part part, ref List<Constants.PointWithPart> pointList, 
             Reinforcement rebar = null, ReinforcementBase drawRebar = null )
         {
             bool point1InRestBox = m_View.RestrictionBox.IsInside( p1 );
             bool point2InRestBox = m_View.RestrictionBox.IsInside( p2 );
-                 
+
+            if ( !( point1InRestBox && point2InRestBox ) )
             {
-                bool change1 = point1InRestBox;
-                bool c2 = point2InRestBox;
+                List<Point> points = PartPolygons.IntersectSegmentWithPolygon( new LineSegment( p1, p2 ), m_Points );
 
-                if ( !( change1 && c2 ) )
+                if ( points.Count > 0 )
                 {
-                    List<Point> points = PartPolygons.IntersectSegmentWithPolygon( new LineSegment( p1, p2 ), m_Points );
-
-                    if ( points.Count > 0 )
+                    // The first intersection replaces whichever end lies outside. If both ends
+                    // are outside, p1 gets the first intersection and p2 the last.
+                    if ( !point1InRestBox )
                     {
-                        // The first intersection replaces whichever end lies outside. If both ends
-                        // are outside, p1 gets the first intersection and p2 the last.
-                        if ( !change1 )
+                        p1 = points[0];
+                        point1InRestBox = true;
+                    }
+                    else
+                    {
+                        p2 = points[0];
+                        point2InRestBox = true;
+                    }
+                                            
+                    if ( points.Count > 1 )
+                    {
+                        if ( !point1InRestBox )
                         {
-                            p1 = points[0];
-                            change1 = true;
+                            p1 = points[points.Count - 1];
+                            point1InRestBox = true;
                         }
-                        else
+                        else if ( !point2InRestBox )
                         {
-                            p2 = points[0];
-                            c2 = true;
+                            p2 = points[points.Count - 1];
+                            point2InRestBox = true;
                         }
-                                                
-                        if ( points.Count > 1 )
-                        {
-                            if ( !change1 )
-                            {
-                                p1 = points[points.Count - 1];
-                                change1 = true;
-                            }
-                            else if ( !c2 )
-                            {
-                                p2 = points[points.Count - 1];
-                                c2 = true;
-                            }
-                        } // if (points.Count > 1)
-                        
-                    } // if (points.Count > 0)
-                } // if (!(change1 && c2))
+                    } // if (points.Count > 1)
+                    
+                } // if (points.Count > 0)
+            } // if (!(point1InRestBox && point2InRestBox))
                
-                // At least one end must be usable. Middle mode needs both ends.
-                if ( !( change1 | c2 ) )
-                    return;
-                
-                switch ( m_MyData.EmbedPosition )
-                {
-                    case Constants.EmbedPointsPosition.SecondReferencePoint:
-                        if ( c2 )
-                            pointList.Add( new Constants.PointWithPart() { point = p2, part = part, rebar = rebar, drawRebar = drawRebar } );                     
-                        break;
+            // At least one end must be usable. Middle mode needs both ends.
+            if ( !( point1InRestBox | point2InRestBox ) )
+                return;
+            
+            switch ( m_MyData.EmbedPosition )
+            {
+                case Constants.EmbedPointsPosition.SecondReferencePoint:
+                    if ( point2InRestBox )
+                        pointList.Add( new Constants.PointWithPart() { point = p2, part = part, rebar = rebar, drawRebar = drawRebar } );                     
+                    break;
 
-                    case Constants.EmbedPointsPosition.FirstAndSecondReferencePoint:
-                        if ( change1 )
-                            pointList.Add( new Constants.PointWithPart() { point = p1, part = part, rebar = rebar, drawRebar = drawRebar } );
-                        
-                        if ( c2 )
-                            pointList.Add( new Constants.PointWithPart() { point = p2, part = part, rebar = rebar, drawRebar = drawRebar } );
-                        break;
+                case Constants.EmbedPointsPosition.FirstAndSecondReferencePoint:
+                    if ( point1InRestBox )
+                        pointList.Add( new Constants.PointWithPart() { point = p1, part = part, rebar = rebar, drawRebar = drawRebar } );
+                    
+                    if ( point2InRestBox )
+                        pointList.Add( new Constants.PointWithPart() { point = p2, part = part, rebar = rebar, drawRebar = drawRebar } );
+                    break;
 
-                    case Constants.EmbedPointsPosition.MiddleOfTwoReferencePoints:
-                        if ( change1 && c2 )
-                            pointList.Add( new Constants.PointWithPart() { point = cs_net_lib.Geo.GetCenterPoint2D( p1, p2 ), part = part, rebar = rebar, drawRebar = drawRebar }  );                       
-                        break;
+                case Constants.EmbedPointsPosition.MiddleOfTwoReferencePoints:
+                    if ( point1InRestBox && point2InRestBox )
+                        pointList.Add( new Constants.PointWithPart() { point = cs_net_lib.Geo.GetCenterPoint2D( p1, p2 ), part = part, rebar = rebar, drawRebar = drawRebar }  );                       
+                    break;
 
-                    case Constants.EmbedPointsPosition.FirstReferencePoint:
-                    default:
-                        if ( change1 )
-                            pointList.Add( new Constants.PointWithPart() { point = p1, part = part, rebar = rebar, drawRebar = drawRebar } );
-                        break;
-                } // switch
-            }
+                case Constants.EmbedPointsPosition.FirstReferencePoint:
+                default:
+                    if ( point1InRestBox )
+                        pointList.Add( new Constants.PointWithPart() { point = p1, part = part, rebar = rebar, drawRebar = drawRebar } );
+                    break;
+            } // switch
         }
 
         /// <summary>
@@ -982,9 +969,8 @@ namespace CS_Linked_dimensions_Net_m117
                 List<Constants.PointWithPart> top = new List<Constants.PointWithPart>();
                 List<Constants.PointWithPart> right = new List<Constants.PointWithPart>();
 
-                List<Constants.PointWithPart> point = list;
                 Point referenz = m_View.RestrictionBox.GetCenterPoint();
-                PartPolygons.SplitPointsByCenter( point, referenz, ref bottom, ref left, ref top, ref right );
+                PartPolygons.SplitPointsByCenter( list, referenz, ref bottom, ref left, ref top, ref right );
 
                 m_BottomPoints.AddRange( bottom );
                 m_LeftPoints.AddRange( left );
@@ -1072,13 +1058,8 @@ namespace CS_Linked_dimensions_Net_m117
 
             if ( Compare.GT( m_ReferencePoint1.X, m_ReferencePoint2.X ) )
             {
-                Point p3 = p1;
-                double c3 = m_ReferencePoint2.X;               
-                p3.X = c3;
-
-                Point p4 = p2;
-                double c4 = m_ReferencePoint1.X;                
-                p4.X = c4;
+                p1.X = m_ReferencePoint2.X;
+                p2.X = m_ReferencePoint1.X;
             }
 
             if ( Compare.GT( m_ReferencePoint1.Y, m_ReferencePoint2.Y ) )
@@ -1101,16 +1082,16 @@ namespace CS_Linked_dimensions_Net_m117
         {            
             bool result = true;
             StreamWriter sw = null;
-            string sFile = GetFolder();
+            string folder = GetFolder();
 
             try
             {
-                FileInfo fio1 = new FileInfo( sFile + StringResources.bac( 15127 ) );
+                FileInfo settingsFile = new FileInfo( folder + StringResources.bac( 15127 ) );
                 
-                if ( fio1.Exists )
+                if ( settingsFile.Exists )
                 {                    
-                    fio1.CopyTo( sFile + StringResources.bac( 15146 ), true );
-                    sw = fio1.CreateText();
+                    settingsFile.CopyTo( folder + StringResources.bac( 15146 ), true );
+                    sw = settingsFile.CreateText();
                     sw.WriteLine( StringResources.bac(15180) );
                     sw.WriteLine( StringResources.bac(15213) );
                     sw.WriteLine( StringResources.bac(15501) );
@@ -1118,7 +1099,7 @@ namespace CS_Linked_dimensions_Net_m117
                 }
                 else
                 {                    
-                    sw = fio1.CreateText();
+                    sw = settingsFile.CreateText();
                     sw.WriteLine( StringResources.bac(15180) );
                     sw.WriteLine( StringResources.bac(15213) );
                     sw.WriteLine( StringResources.bac(15501) );
@@ -1147,21 +1128,21 @@ namespace CS_Linked_dimensions_Net_m117
         /// </summary>
         private void DeleteFile()
         {
-            string sFile = GetFolder();
+            string folder = GetFolder();
 
             try
             {
                 if ( m_IsCreateFile )
                 {
-                    File.Delete( sFile + StringResources.bac( 15127 ) );
+                    File.Delete( folder + StringResources.bac( 15127 ) );
                 }
                 else if ( !m_IsCreateFile )
                 {
-                    FileInfo fio1 = new FileInfo( sFile + StringResources.bac( 15146 ) );
-                    if ( fio1.Exists )
+                    FileInfo backupFile = new FileInfo( folder + StringResources.bac( 15146 ) );
+                    if ( backupFile.Exists )
                     {
-                        fio1.CopyTo( sFile + StringResources.bac( 15127 ), true );
-                        fio1.Delete();
+                        backupFile.CopyTo( folder + StringResources.bac( 15127 ), true );
+                        backupFile.Delete();
                     }
                 }
             }
@@ -1195,13 +1176,9 @@ namespace CS_Linked_dimensions_Net_m117
 
         private void SelectSpecificType( DrawingObjectSelector selector, DrawingObject o )
         {
-            // The loop body runs at most once. Only plain drawing parts are added to the
-            // selection.
-            for ( DrawingObjectSelector v = selector; v != null; v = null )
-            {
-                if ( o != null && o.GetType() == typeof( Tekla.Structures.Drawing.Part ) )                
-                    selector.SelectObject( o );
-            }
+            // Only plain drawing parts are added to the selection.
+            if ( selector != null && o != null && o.GetType() == typeof( Tekla.Structures.Drawing.Part ) )
+                selector.SelectObject( o );
         }
         #endregion ...
     }

@@ -333,8 +333,8 @@ namespace CS_Linked_dimensions_Net_m117
         }
         /// <summary>
         /// Edits the value of the text, UDA, template or symbol entry at index. Other entry types
-        /// are left unchanged. The edited layout is kept only if it stays under 80 characters,
-        /// which is the same 79-character limit AddText applies.
+        /// are left unchanged. The edited layout is kept only if it stays within MaxAttributeLength,
+        /// the same limit AddText applies.
         /// </summary>
         public void ReplaceMarkProperty(System.Windows.Forms.ListBox lbox, System.Windows.Forms.TextBox tbox, int index)
         {
@@ -381,7 +381,7 @@ namespace CS_Linked_dimensions_Net_m117
                         // empty entries in the original text.
                         string newValue = String.Join(Constants.separator[0], strLayout);
 
-                        if (newValue.Length < 80)
+                        if (newValue.Length <= Constants.MaxAttributeLength)
                         {
                             lbox.Items[index] = ud.GetText();
 
@@ -393,9 +393,7 @@ namespace CS_Linked_dimensions_Net_m117
                         }
                         else
                         {
-                            string text = "strMessageMaxLength";
-
-                            MessageBox.Show(csLocalization.GetText(text));
+                            MessageBox.Show(csLocalization.GetText("strMessageMaxLength"));
                         }
 
                     }
@@ -414,7 +412,7 @@ namespace CS_Linked_dimensions_Net_m117
 
                         string newValue = String.Join(Constants.separator[0], strLayout);
 
-                        if (newValue.Length < 80)
+                        if (newValue.Length <= Constants.MaxAttributeLength)
                         {
                             lbox.Items[index] = sd.GetText();
 
@@ -427,9 +425,7 @@ namespace CS_Linked_dimensions_Net_m117
                         }
                         else
                         {
-                            string text = "strMessageMaxLength";
-
-                            MessageBox.Show(csLocalization.GetText(text));
+                            MessageBox.Show(csLocalization.GetText("strMessageMaxLength"));
                         }
                     }
                    
@@ -534,9 +530,9 @@ namespace CS_Linked_dimensions_Net_m117
         }
 
         /// <summary>
-        /// Appends text as a new entry only if the result stays within 79 characters, counting one
-        /// separator. Otherwise the user is shown the max-length message. Returns whether the entry
-        /// was added.
+        /// Appends text as a new entry only if the result stays within MaxAttributeLength, counting
+        /// one separator. Otherwise the user is shown the max-length message. Returns whether the
+        /// entry was added.
         /// </summary>
         private bool AddText(System.Windows.Forms.TextBox textBox, string text)
         {
@@ -552,8 +548,9 @@ namespace CS_Linked_dimensions_Net_m117
             }
 
             // The separator length is counted even when the box is still empty and no separator
-            // gets written, so a first entry is limited to 79 minus the separator length.
-            if (textBox.Text.Length + Constants.separator[0].Length + text.Length <= 79)
+            // gets written, so a first entry is limited to MaxAttributeLength minus the separator
+            // length.
+            if (textBox.Text.Length + Constants.separator[0].Length + text.Length <= Constants.MaxAttributeLength)
             {
                 if (textBox.Text != string.Empty)
                 {

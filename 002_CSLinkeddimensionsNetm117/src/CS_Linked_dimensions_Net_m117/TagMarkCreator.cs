@@ -49,15 +49,15 @@ namespace CS_Linked_dimensions_Net_m117
             // grows by one for every later entry whose text matches it.
             List<DrawingMarksCreator> drawingMarks = new List<DrawingMarksCreator>();
 
-            foreach (Constants.PointWithPart kvp in partList)
+            foreach (Constants.PointWithPart pointWithPart in partList)
             {
                 DrawingMarksCreator newCreator = null;
-                Part part = kvp.part;
+                Part part = pointWithPart.part;
 
                 if (part != null)
                 {
                     DrawingPartMark newMark = new DrawingPartMark(
-                        kvp.part,
+                        pointWithPart.part,
                         currentView,
                         tagItems,
                         tagStandard,
@@ -66,20 +66,20 @@ namespace CS_Linked_dimensions_Net_m117
                         string.Empty,
                         rowDistance,
                         null);
-                    newCreator = new DrawingMarksCreator(kvp.part, newMark, rowDistance, tagStandard);
+                    newCreator = new DrawingMarksCreator(pointWithPart.part, newMark, rowDistance, tagStandard);
                 }
-                else if (kvp.rebar != null)
+                else if (pointWithPart.rebar != null)
                 {
                     DrawingMark newMark = new DrawingMark(
-                        kvp.drawRebar,
+                        pointWithPart.drawRebar,
                         tagItems,
                         tagStandard,
                         StringResources.bac(10455),
                         0,
                         rowDistance,
-                        kvp.rebar);
+                        pointWithPart.rebar);
                     
-                    newCreator = new DrawingMarksCreator(kvp.rebar, kvp.drawRebar, newMark, rowDistance, tagStandard);
+                    newCreator = new DrawingMarksCreator(pointWithPart.rebar, pointWithPart.drawRebar, newMark, rowDistance, tagStandard);
                 }
                 else
                 {
@@ -212,8 +212,7 @@ namespace CS_Linked_dimensions_Net_m117
                 // With leftPosition the row is shifted back by its full width, so it ends at
                 // drawPoint instead of starting there. The width includes the extra gap added in
                 // GetSetSize.
-                Point newDrawPoint = cs_net_lib.Geo.MovePoint(new Point(drawPoint), -1 * lineVector, totalWidth);
-                drawPoint = newDrawPoint;
+                drawPoint = cs_net_lib.Geo.MovePoint(new Point(drawPoint), -1 * lineVector, totalWidth);
             }
 
             // The total width is reused from here on as a running offset along the line, one group
