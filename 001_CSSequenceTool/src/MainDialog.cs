@@ -305,8 +305,8 @@ namespace CS_Sequence_Tool
             ShowTitleCheck_CheckedChanged(this, EventArgs.Empty);
             ShowFooterCheck_CheckedChanged(this, EventArgs.Empty);
             EnableOptionCheck_CheckedChanged(this, EventArgs.Empty);
-            NumberBoxB_ValueChanged(this, EventArgs.Empty);
-            LayoutCombo2_SelectedIndexChanged(this, EventArgs.Empty);
+            FontSizeBox_ValueChanged(this, EventArgs.Empty);
+            ColumnSizingCombo_SelectedIndexChanged(this, EventArgs.Empty);
             VisibilityCombo_SelectedIndexChanged(this, EventArgs.Empty);
         }
 
@@ -543,7 +543,7 @@ namespace CS_Sequence_Tool
         private void FirstSelector_SelectedIndexChanged(object sender, EventArgs e)
         {
             sortKeys[0] = FirstSelector.SelectedIndex;
-            FirstActionButton.Enabled = FirstSelector.SelectedIndex >= 0;
+            SortButton.Enabled = FirstSelector.SelectedIndex >= 0;
         }
 
         private void SecondSelector_SelectedIndexChanged(object sender, EventArgs e)
@@ -557,33 +557,33 @@ namespace CS_Sequence_Tool
             sortKeys[2] = ThirdSelector.SelectedIndex == ThirdSelector.Items.Count - 1 ? -1 : ThirdSelector.SelectedIndex;
         }
 
-        private void FirstActionButton_Click(object sender, EventArgs e)
+        private void SortButton_Click(object sender, EventArgs e)
         {
             // Selector item i sorts by column i + 2 of the grid, that is index i + 1.
             SortRows(SequenceGrid, sortKeys.Where(key => key >= 0).Select(key => key + 1), false);
         }
 
-        private void SecondActionButton_Click(object sender, EventArgs e)
+        private void NumberButton_Click(object sender, EventArgs e)
         {
             StartNumbering();
         }
 
-        private void ThirdActionButton_Click(object sender, EventArgs e)
+        private void MoveUpButton_Click(object sender, EventArgs e)
         {
             MoveSelected(-1);
         }
 
-        private void FourthActionButton_Click(object sender, EventArgs e)
+        private void MoveDownButton_Click(object sender, EventArgs e)
         {
             MoveSelected(1);
         }
 
-        private void FifthActionButton_Click(object sender, EventArgs e)
+        private void CancelNumberingButton_Click(object sender, EventArgs e)
         {
             SequenceWorker.CancelAsync();
         }
 
-        private void SixthActionButton_Click(object sender, EventArgs e)
+        private void ClearFiltersButton_Click(object sender, EventArgs e)
         {
             ItemSearchTextBox.Text = string.Empty;
             FilterTextBox.Text = string.Empty;
@@ -895,24 +895,24 @@ namespace CS_Sequence_Tool
                     column.Visible = VisibilityCombo.SelectedIndex != 1 || !column.ReadOnly;
         }
 
-        private void LayoutCombo1_Click(object sender, EventArgs e)
+        private void ColumnsCombo_Click(object sender, EventArgs e)
         {
-            LayoutCombo1.Items.Clear();
-            LayoutCombo1.Items.AddRange(SequenceGrid.Columns.Cast<DataGridViewColumn>().Select(c => (object)c.HeaderText).ToArray());
+            ColumnsCombo.Items.Clear();
+            ColumnsCombo.Items.AddRange(SequenceGrid.Columns.Cast<DataGridViewColumn>().Select(c => (object)c.HeaderText).ToArray());
         }
 
-        private void LayoutCombo2_SelectedIndexChanged(object sender, EventArgs e)
+        private void ColumnSizingCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
             // No selection, the designer's, keeps the designer's sizing: Fill, the first item.
-            DataGridViewAutoSizeColumnsMode mode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[Math.Max(0, LayoutCombo2.SelectedIndex)];
+            DataGridViewAutoSizeColumnsMode mode = new[] { DataGridViewAutoSizeColumnsMode.Fill, DataGridViewAutoSizeColumnsMode.AllCells, DataGridViewAutoSizeColumnsMode.None }[Math.Max(0, ColumnSizingCombo.SelectedIndex)];
             SequenceGrid.AutoSizeColumnsMode = mode;
             DetailGrid.AutoSizeColumnsMode = mode;
         }
 
-        private void NumberBoxB_ValueChanged(object sender, EventArgs e)
+        private void FontSizeBox_ValueChanged(object sender, EventArgs e)
         {
             foreach (DataGridView grid in new[] { SequenceGrid, DetailGrid })
-                grid.Font = new Font(Font.FontFamily, (float)((decimal)Font.Size * NumberBoxB.Value / 100));
+                grid.Font = new Font(Font.FontFamily, (float)((decimal)Font.Size * FontSizeBox.Value / 100));
         }
 
         private void OptionsApplyButton_Click(object sender, EventArgs e)

@@ -30,7 +30,7 @@ namespace Tests.SequenceTool
                 first.Get<TextBox>("NameTextBox").Text = "Tower";
                 first.Get<ComboBox>("FormatCombo").SelectedIndex = 1;
                 first.Get<ComboBox>("DetailsKindCombo").Text = "42";
-                first.Get<NumericUpDown>("NumberBoxB").Value = 200;
+                first.Get<NumericUpDown>("FontSizeBox").Value = 200;
                 ((Button)first.Form.Controls.Find("SaveLoadSave", true).Single()).PerformClick();
                 first.Raise("RefreshTimer_Tick");
                 Assert.Equal("2", first.Get<ToolStripStatusLabel>("StatusLabel2").Text);
@@ -107,17 +107,17 @@ namespace Tests.SequenceTool
                 Assert.Equal(SortOrder.Descending, grid.Columns[1].HeaderCell.SortGlyphDirection);
 
                 dialog.Get<ComboBox>("FirstSelector").SelectedIndex = 0;
-                dialog.Click("FirstActionButton");
+                dialog.Click("SortButton");
                 Assert.Equal(new[] { "a.txt", "b.txt", "c.txt" }, dialog.Column(grid, 1));
 
                 dialog.Select(grid, 1, 2);
-                dialog.Click("ThirdActionButton");
+                dialog.Click("MoveUpButton");
                 Assert.Equal(new[] { "b.txt", "c.txt", "a.txt" }, dialog.Column(grid, 1));
                 Assert.Equal(new[] { 0, 1 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderBy(i => i));
-                dialog.Click("ThirdActionButton");
+                dialog.Click("MoveUpButton");
                 Assert.Equal(new[] { "b.txt", "c.txt", "a.txt" }, dialog.Column(grid, 1));
                 dialog.Select(grid, 0);
-                dialog.Click("FourthActionButton");
+                dialog.Click("MoveDownButton");
                 Assert.Equal(new[] { "c.txt", "b.txt", "a.txt" }, dialog.Column(grid, 1));
             }
         }
@@ -135,7 +135,7 @@ namespace Tests.SequenceTool
                 dialog.Get<NumericTextBox>("SuffixBox").Text = "S";
                 dialog.Sequence.Rows[0].Cells[15].Value = "edited";
                 Assert.Equal("*", dialog.Sequence.Rows[0].Cells[24].Value);
-                dialog.Click("SecondActionButton");
+                dialog.Click("NumberButton");
                 dialog.Wait("SequenceWorker");
                 Assert.Equal(new[] { "P010S", "P015S", "P020S", "" }, dialog.Column(dialog.Sequence, 0));
                 Assert.Equal("", dialog.Column(dialog.Sequence, 24)[0]);
@@ -146,8 +146,8 @@ namespace Tests.SequenceTool
                 dialog.Get<NumericTextBox>("PrefixBox").Text = "";
                 dialog.Get<NumericTextBox>("SuffixBox").Text = "";
                 dialog.Sequence.Rows.Add(5000);
-                dialog.Get<Button>("SecondActionButton").PerformClick();
-                dialog.Get<Button>("FifthActionButton").PerformClick();
+                dialog.Get<Button>("NumberButton").PerformClick();
+                dialog.Get<Button>("CancelNumberingButton").PerformClick();
                 dialog.Wait("SequenceWorker");
                 Assert.Contains("Numbering cancelled", dialog.Get<ToolStripStatusLabel>("StatusLabel14").Text);
                 Assert.Equal("", dialog.Column(dialog.Sequence, 0).Last());
@@ -158,7 +158,7 @@ namespace Tests.SequenceTool
                 dialog.Sequence.Rows[1].Cells[0].Value = "100";
                 Assert.Equal(new[] { "100", "105", "110" }, dialog.Column(dialog.Sequence, 0).Skip(1));
                 dialog.Select(dialog.Sequence, 3);
-                dialog.Click("ThirdActionButton");
+                dialog.Click("MoveUpButton");
                 Assert.Equal(new[] { "010", "015", "020", "025" }, dialog.Column(dialog.Sequence, 0));
                 Assert.Equal("d.txt", dialog.Column(dialog.Sequence, 1)[2]);
 
@@ -231,8 +231,8 @@ namespace Tests.SequenceTool
                 float size = dialog.Sequence.Font.Size;
                 dialog.Get<CheckBox>("ShowGridCheck").Checked = false;
                 dialog.Get<ComboBox>("VisibilityCombo").SelectedIndex = 1;
-                dialog.Get<ComboBox>("LayoutCombo2").SelectedIndex = 1;
-                dialog.Get<NumericUpDown>("NumberBoxB").Value = 200;
+                dialog.Get<ComboBox>("ColumnSizingCombo").SelectedIndex = 1;
+                dialog.Get<NumericUpDown>("FontSizeBox").Value = 200;
                 Assert.Equal(DataGridViewCellBorderStyle.None, dialog.Register.CellBorderStyle);
                 Assert.Equal(new[] { 0, 15, 22, 23 }, dialog.Sequence.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.Index));
                 Assert.Equal(DataGridViewAutoSizeColumnsMode.AllCells, dialog.Register.AutoSizeColumnsMode);
@@ -269,7 +269,7 @@ namespace Tests.SequenceTool
                 dialog.Get<ComboBox>("FirstSelector").SelectedIndex = 0;
                 dialog.Get<ComboBox>("SecondSelector").SelectedIndex = 3;
                 dialog.Get<ComboBox>("ThirdSelector").SelectedIndex = 2;
-                dialog.Click("FirstActionButton");
+                dialog.Click("SortButton");
                 Assert.Equal(new[] { "", "X.txt", "x.txt", "y.txt", "y.txt" }, dialog.Column(dialog.Sequence, 1));
                 Assert.Equal(new[] { dialog.Folder, Path.Combine(dialog.Folder, "sub") }, dialog.Column(dialog.Sequence, 3).Skip(3));
             }
