@@ -1,6 +1,6 @@
 #!/bin/bash
 # Stand-in for an installation of the CAD host (its 2020 version), for tries and tests of the
-# installer 003_ZendaTix: the host itself is not rebuilt. It lays out, under the folder DIR given:
+# installer ZendaTix: the host itself is not rebuilt. It lays out, under the folder DIR given:
 #   DIR/registry     a Mono registry store (use it as MONO_REGISTRY_PATH) holding the Uninstall key
 #                    that Windows always has, with the host's entry;
 #   DIR/TS/2020/nt/bin/TeklaStructures.exe (empty) and TeklaStructures.ini naming the data folder;
